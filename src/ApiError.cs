@@ -1,0 +1,12 @@
+public enum ApiError
+{
+	WwwError,
+	InvalidResponse,
+	MissingField,
+	NotFound,
+	EmptyResult,
+	Unknown,
+	None,
+	ForceAppUpgrade,
+	Timeout
+}

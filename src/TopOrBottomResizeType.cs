@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public enum TopOrBottomResizeType
+{
+	TOP, BOTTOM
+}
