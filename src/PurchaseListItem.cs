@@ -80,13 +80,13 @@ public class PurchaseListItem : MonoBehaviour
             // Gem prices are shown as whole gems.
             gemsBuyLabel.text = Mathf.RoundToInt(itemInfo.price).ToString();
         }
-        else if (itemInfo.currency == PurchaseItemInfo.Currency.USD)
+        else if (itemInfo.currency == PurchaseItemInfo.Currency.Money)
         {
             buttonToggle.Show("IAPButton");
             buyLabel.text = itemInfo.price.ToString("C2");
         }
 
-	    if (itemInfo.currency == PurchaseItemInfo.Currency.USD)
+	    if (itemInfo.currency == PurchaseItemInfo.Currency.Money)
         {
 	    	if (NextPurchaseSaleManager.IsActive)
 	    	{
@@ -229,7 +229,7 @@ public class PurchaseListItem : MonoBehaviour
                 NeedMoreGemsDialog.Show(GemRewardFactory.ById(itemInfo.id));
             }
         }
-        else if (itemInfo.currency == PurchaseItemInfo.Currency.USD)
+        else if (itemInfo.currency == PurchaseItemInfo.Currency.Money)
         {
 			//Do an in app purchase...
 			var item = IAPItemFactory.ById(itemInfo.id);

@@ -30,6 +30,8 @@ namespace Core.Bot
 		
 		public GameBotConfig config;
 		
+		public bool Verbose = true;
+		
 		private double timeBotStarted;
 		
 		public double timeElapsed {
@@ -140,10 +142,10 @@ namespace Core.Bot
 		/// </summary>
 		private void PickThingToDo_Enter() {
 			
-			var buyCount = BuyOptionSelect.Options.BuyOne;
-			// With more than 5 businesses owned, buying switches to five at a time.
+			var buyCount = BuyOptionSelect.Options.buy1x;
+			// With more than 5 businesses owned, buying switches to ten at a time.
 			if (GameDataQuery.BusinessesOwned.Count > 5) {
-				buyCount = BuyOptionSelect.Options.BuyX5;
+				buyCount = BuyOptionSelect.Options.buy10x;
 			}
 			
 			GameDataManager.Instance.Data.GameOptions.BuyCount = buyCount;

@@ -1,0 +1,257 @@
+// The start: plays the Unity player's part. It builds the game's scene (one object per scene-level
+// component the game's code expects; the engine stand-in's serialized-field rule fills the rest),
+// then runs frames and takes typed commands, or lets the game's own bot play (--bot).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using Core.Bot;
+using Core.Model;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program {
+
+	static readonly string[] Tags = { "UICamera", "UICanvas", "ForegroundCanvas", "DropCrateRoot", "RandomDropRoot", "FadingTextRoot", "WeaponCollectRoot" };
+
+	public static int Main(string[] args) {
+		RegisterScenes();
+		SceneManager.LoadScene("Main");
+		if (args.Contains("--bot")) {
+			return RunBot();
+		}
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) {
+			if (!Command(line.Trim())) {
+				return 0;
+			}
+		}
+		Quit();
+		return 0;
+	}
+
+	public static void RegisterScenes() {
+		SceneManager.RegisterScene("Main", BuildMainScene);
+		SceneManager.RegisterScene("DataRestore", () => Add(null, "DataRestoreController", typeof(DataRestoreController)));
+	}
+
+	/// <summary>
+	/// The "Main" scene: components are added in the order their Awakes need (GameDataManager loads
+	/// the config and the save first).
+	/// </summary>
+	public static void BuildMainScene() {
+		var camera = Add(null, "UICamera", typeof(Camera));
+		camera.tag = "UICamera";
+		var canvas = Add(null, "UICanvas", typeof(RectTransform), typeof(Canvas));
+		canvas.tag = "UICanvas";
+		foreach (var tag in Tags.Skip(2)) {
+			Add(canvas, tag, typeof(RectTransform)).tag = tag;
+		}
+		Add(canvas, "SceneRoot", typeof(SceneRoot));
+
+		var managers = Add(null, "Managers");
+		foreach (var type in new[] {
+			typeof(GameDataManager), typeof(GameplayTimeManager), typeof(PlayerTrackingManager), typeof(FightDataManager),
+			typeof(PowerUpManager), typeof(WatchAdForProfitManager), typeof(GameCycleManager), typeof(PurchasedUpgradeManager),
+			typeof(ItemInventoryManager), typeof(AchievementManager), typeof(BossManager), typeof(TouchFiringManager),
+			typeof(DropManager), typeof(IdleIncomeManager), typeof(RallafenStoreManager), typeof(RallafenOneSignalManager),
+			typeof(RallafenTenjinManager), typeof(AudioInitManager), typeof(ForceUpgradeManager), typeof(AndroidBackButtonManager),
+			typeof(BusinessAutoCollectManager), typeof(NextPurchaseSaleManager), typeof(GameLaunchManager),
+			typeof(BulletPool), typeof(ShellCasingPool), typeof(AmmoCollectPool), typeof(ScaleInOutTextPool),
+			typeof(FadingTextPool), typeof(TopMessageManager) }) {
+			Add(managers, type.Name, type);
+		}
+
+		var city = Add(canvas, "CityArea", typeof(RectTransform), typeof(CityArea));
+		Add(city, "CityBackground", typeof(RectTransform), typeof(CityBackground));
+		var buildings = Add(city, "CityBuildingManager", typeof(RectTransform), typeof(CityBuildingManager));
+		foreach (var business in BusinessFactory.AllBusinesses) {
+			Add(buildings, business.id, typeof(RectTransform)).AddComponent<CityBuilding>().businessId = business.id;
+		}
+
+		var hud = Add(canvas, "HUD", typeof(RectTransform));
+		Add(hud, "CashBalanceLabel", typeof(Text), typeof(CashBalanceLabel));
+		Add(hud, "GemsBalanceLabel", typeof(Text), typeof(GemsBalanceLabel));
+		Add(hud, "AmmoHUD", typeof(RectTransform), typeof(AmmoHUD));
+		Add(hud, "MiddleBarBossInfo", typeof(RectTransform), typeof(MiddleBarBossInfo));
+		Add(hud, "SkillPointsButton", typeof(RectTransform), typeof(Button), typeof(SkillPointsButton));
+		Add(hud, "CashInButtonUI", typeof(RectTransform), typeof(Button), typeof(CashInButtonUI));
+		Add(hud, "PowerupsHUD", typeof(RectTransform), typeof(PowerupsHUD));
+		Add(hud, "AchievementsButton", typeof(RectTransform), typeof(Button), typeof(AchievementsButton));
+		Add(hud, "StatsButton", typeof(RectTransform), typeof(Button), typeof(StatsButton));
+		Add(hud, "SettingsButtonUI", typeof(RectTransform), typeof(Button), typeof(SettingsButtonUI));
+		Add(hud, "IdleIncomeUI", typeof(RectTransform), typeof(IdleIncomeUI));
+
+		var panels = Add(canvas, "PanelManager", typeof(RectTransform), typeof(PanelManager));
+		var businesses = Add(panels, "Businesses", typeof(RectTransform), typeof(Canvas), typeof(BusinessesPanel));
+		Add(businesses, "BuyOptionSelect", typeof(RectTransform), typeof(BuyOptionSelect));
+		Add(businesses, "BusinessesList", typeof(RectTransform), typeof(BusinessesList));
+		var upgrades = Add(panels, "Upgrades", typeof(RectTransform), typeof(Canvas), typeof(UpgradesPanel));
+		Add(upgrades, "BuyAllUpgradesButton", typeof(RectTransform), typeof(Button), typeof(BuyAllUpgradesButton));
+		Add(upgrades, "BusinessUpgradesList", typeof(RectTransform), typeof(BusinessUpgradesList));
+		var weapons = Add(panels, "WeaponsPanel", typeof(RectTransform), typeof(Canvas), typeof(WeaponsPanel));
+		Add(weapons, "BuildAllWeaponsButton", typeof(RectTransform), typeof(Button), typeof(BuildAllWeaponsButton));
+		Add(weapons, "SkillsList", typeof(RectTransform), typeof(SkillsList));
+		Add(panels, "StorePanel", typeof(RectTransform), typeof(Canvas), typeof(StorePanel));
+
+		var nav = Add(canvas, "NavButtons", typeof(RectTransform), typeof(NavButtons)).GetComponent<NavButtons>();
+		AddNavButton<NavButton>(nav, "Businesses");
+		AddNavButton<NavButton>(nav, "Upgrades");
+		nav.weaponsButton = AddNavButton<WeaponsNavButton>(nav, "WeaponsPanel");
+		nav.storeButton = AddNavButton<StoreNavButton>(nav, "StorePanel");
+		nav.storeButton.gameObject.AddComponent<HittableUI>();
+
+		var dialogs = Add(canvas, "DialogManager", typeof(RectTransform), typeof(DialogManager)).GetComponent<DialogManager>();
+		// Dialog prefabs whose field names don't say "prefab" would otherwise get live placeholder children.
+		dialogs.ItemInfoPanel = DialogPrefab<ItemInfoTooltip>();
+		dialogs.BoostInfoPanel = DialogPrefab<BoostInfoPanel>();
+		dialogs.SettingsPanel = DialogPrefab<SettingsDialog>();
+		dialogs.GenericMessageDialog = DialogPrefab<GenericMessageDialog>();
+		dialogs.ExitAppDialog = DialogPrefab<ExitAppDialog>();
+		dialogs.StatsDialog = DialogPrefab<StatsDialog>();
+		dialogs.BusinessInfoTooltip = DialogPrefab<BusinessInfoTooltip>();
+		dialogs.AttributionDialog = DialogPrefab<AttributionDialog>();
+		dialogs.PromptForReviewDialog = DialogPrefab<PromptForReviewDialog>();
+		dialogs.NextPurchaseSaleInfo = DialogPrefab<NextPurchaseSaleInfo>();
+		dialogs.SkillPointsDialog = DialogPrefab<SkillPointsDialog>();
+
+		Add(canvas, "TutorialManager", typeof(RectTransform), typeof(TutorialManager));
+	}
+
+	static T DialogPrefab<T>() where T : Component {
+		return Resources.Load<T>("Dialogs/" + typeof(T).Name);
+	}
+
+	static T AddNavButton<T>(NavButtons nav, string panel) where T : NavButton {
+		var go = Add(nav.gameObject, panel + "Button", typeof(RectTransform), typeof(Button));
+		var button = go.AddComponent<T>();
+		button.panel = panel;
+		return button;
+	}
+
+	/// <summary>A child object holding these components, added in order (so each Awake sees the ones before it).</summary>
+	static GameObject Add(GameObject parent, string name, params Type[] components) {
+		var go = new GameObject(name);
+		if (parent != null) {
+			go.transform.SetParent(parent.transform, false);
+		}
+		foreach (var type in components) {
+			go.AddComponent(type);
+		}
+		return go;
+	}
+
+	/// <summary>Runs one typed command; false once the game has quit.</summary>
+	public static bool Command(string line) {
+		var parts = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0) {
+			return true;
+		}
+		switch (parts[0]) {
+		case "wait":
+			Engine.RunFor(float.Parse(parts[1], CultureInfo.InvariantCulture));
+			break;
+		case "send":
+			Send(parts[1], parts[2], parts.Length > 3 ? string.Join(" ", parts.Skip(3)) : null);
+			Engine.RunFrame();
+			break;
+		case "tap":
+			Input.SimulateTap(new Vector2(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture)));
+			Engine.RunFrame();
+			break;
+		case "key":
+			Input.SimulateKeyDown(KeyCode.Escape);
+			Engine.RunFrame();
+			break;
+		case "pause":
+		case "resume":
+			Engine.BroadcastApplicationPause(parts[0] == "pause");
+			Engine.RunFrame();
+			break;
+		case "screen":
+			Console.Write(Screen());
+			break;
+		case "quit":
+			Quit();
+			return false;
+		default:
+			Console.WriteLine("Unknown command: " + line);
+			break;
+		}
+		return !Engine.QuitRequested;
+	}
+
+	public static void Quit() {
+		Engine.BroadcastApplicationQuit();
+	}
+
+	/// <summary>
+	/// What a scene's button or event would do: SendMessage to the first (or Nth, "Name#N") active object
+	/// with that name, or else with a component of that type name.
+	/// </summary>
+	public static void Send(string target, string method, string arg) {
+		int n = 1;
+		int hash = target.IndexOf('#');
+		if (hash >= 0) {
+			n = int.Parse(target.Substring(hash + 1));
+			target = target.Substring(0, hash);
+		}
+		var all = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToList();
+		var found = all.Where(go => go.name == target).ToList();
+		if (found.Count == 0) {
+			found = all.Where(go => go.GetComponents<Component>().Any(c => c.GetType().Name == target)).ToList();
+		}
+		if (found.Count < n) {
+			Console.WriteLine("No active object " + target + (n > 1 ? "#" + n : ""));
+			return;
+		}
+		var receiver = found[n - 1];
+		var parameter = receiver.GetComponents<Component>()
+			.Select(c => c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			.FirstOrDefault(m => m != null)?.GetParameters().FirstOrDefault();
+		if (parameter == null) {
+			receiver.SendMessage(method);
+		} else if (typeof(BaseEventData).IsAssignableFrom(parameter.ParameterType)) {
+			receiver.SendMessage(method, new PointerEventData(EventSystem.current) { position = receiver.transform.position, pressPosition = receiver.transform.position });
+		} else {
+			receiver.SendMessage(method, arg == null ? null : Convert.ChangeType(arg, parameter.ParameterType, CultureInfo.InvariantCulture));
+		}
+	}
+
+	/// <summary>Every active Text as "path: text", in scene order.</summary>
+	public static string Screen() {
+		var lines = new List<string>();
+		foreach (var text in UnityEngine.Object.FindObjectsOfType<Text>()) {
+			if (text.enabled && !string.IsNullOrEmpty(text.text)) {
+				lines.Add(PathOf(text.transform) + ": " + text.text.Replace("\n", " "));
+			}
+		}
+		return string.Join("\n", lines) + "\n";
+	}
+
+	static string PathOf(Transform t) {
+		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+	}
+
+	static int RunBot() {
+		bool finished = false;
+		var bot = GameBotController.Exec(new GameBotConfig());
+		bot.OnExecFinished += () => finished = true;
+		// The cap keeps a bot that never reaches its stop condition from running forever.
+		for (int frame = 0; !finished && frame < 2000000; frame++) {
+			Engine.RunFrame();
+		}
+		var data = GameDataManager.Instance.Data;
+		Console.WriteLine("Bot " + (finished ? "finished" : "stopped at the frame cap") + ": cycle " + GameCycleManager.Instance.CycleNumber
+			+ ", cash " + NumberFormat.LetterSuffix(data.CashBalance, 2) + ", businesses owned " + GameDataQuery.BusinessesOwned.Count);
+		foreach (var business in BusinessFactory.AllBusinesses.Where(b => b.data.isPurchased)) {
+			Console.WriteLine("  " + business.id + " level " + business.upgradeLevel);
+		}
+		GameBotController.Stop();
+		Quit();
+		return finished ? 0 : 1;
+	}
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Unity engine (UnityEngine.Analytics): accepts the events and logs them; nothing is sent.
+using System.Collections.Generic;
+
+namespace UnityEngine.Analytics {
+	public enum AnalyticsResult {
+		Ok = 0,
+		NotInitialized = 1,
+		AnalyticsDisabled = 2
+	}
+
+	public static class Analytics {
+		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
+			Debug.Log("Analytics.CustomEvent " + customEventName + " (" + eventData.Count + " fields)");
+			return AnalyticsResult.Ok;
+		}
+
+		public static AnalyticsResult Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature) {
+			Debug.Log("Analytics.Transaction " + productId + " " + amount + " " + currency);
+			return AnalyticsResult.Ok;
+		}
+	}
+}
