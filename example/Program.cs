@@ -34,8 +34,75 @@ public static class Program {
 	}
 
 	public static void RegisterScenes() {
+		DescribePrefabs();
 		SceneManager.RegisterScene("Main", BuildMainScene);
 		SceneManager.RegisterScene("DataRestore", () => Add(null, "DataRestoreController", typeof(DataRestoreController)));
+	}
+
+	/// <summary>
+	/// What the game's scene and prefabs hold beside each script that reads it from its own object or
+	/// its placeholders (no scene or prefab is written).
+	/// </summary>
+	static void DescribePrefabs() {
+		var content = Engine.PrefabContent;
+		content.Clear();
+		foreach (var type in new[] { typeof(AmmoCollectAnimation), typeof(GemsPurchasedAnimation), typeof(SkillPointCollectAnimation), typeof(TouchFiringManager), typeof(UIImageAnimation) }) {
+			content[type] = c => c.gameObject.AddComponent<Image>();
+		}
+		foreach (var type in new[] { typeof(BusinessesPanel), typeof(StorePanel), typeof(UpgradesPanel), typeof(WeaponsPanel) }) {
+			content[type] = c => {
+				c.gameObject.AddComponent<Canvas>();
+				Add(c.gameObject, "ScrollRect", typeof(ScrollRect));
+			};
+		}
+		foreach (var type in new[] { typeof(CityBuilding), typeof(IdleIncomeUI), typeof(RandomizedDropTruck), typeof(ShellCasing), typeof(WeaponsNavButton) }) {
+			content[type] = c => c.gameObject.AddComponent<Animation>();
+		}
+		content[typeof(CityBackground)] = c => Add(c.gameObject, "Sky", typeof(GradientColorModifier));
+		content[typeof(BossSpeechBubble)] = c => Add(c.gameObject, "Text", typeof(Text));
+		content[typeof(HenchmanSkinConfig)] = c => ((HenchmanSkinConfig)c).ClothesColors = new[] { new HenchmanClothesColor() };
+		content[typeof(SpinValueLabel)] = c => c.gameObject.AddComponent<Text>();
+		content[typeof(NavButton)] = c => c.gameObject.AddComponent<Button>();
+		content[typeof(Button)] = c => Add(c.gameObject, "Text", typeof(Text));
+		content[typeof(GameCanvasScaler)] = c => c.gameObject.AddComponent<Canvas>();
+		content[typeof(DialogScreenBlock)] = c => c.gameObject.AddComponent<CanvasGroup>();
+		content[typeof(Safe)] = c => c.gameObject.AddComponent<UIImageAnimation>();
+		content[typeof(SkillPointsButton)] = c => c.gameObject.AddComponent<HittableUI>();
+		content[typeof(HenchmanWalkController)] = c => c.gameObject.AddComponent<HenchmanCharacter>();
+		content[typeof(StoreNavButton)] = c => c.gameObject.AddComponent<HittableUI>();
+		content[typeof(CityBuilding)] = c => {
+			c.gameObject.AddComponent<Animation>();
+			((CityBuilding)c).floorsRectT.gameObject.AddComponent<VerticalLayoutGroupVariableRowHeight>();
+		};
+		content[typeof(NavButtons)] = c => {
+			var nav = (NavButtons)c;
+			AddNavButton<NavButton>(nav, "Businesses");
+			AddNavButton<NavButton>(nav, "Upgrades");
+			nav.weaponsButton = Wire(nav.weaponsButton, AddNavButton<WeaponsNavButton>(nav, "WeaponsPanel"));
+			nav.storeButton = Wire(nav.storeButton, AddNavButton<StoreNavButton>(nav, "StorePanel"));
+			Add(nav.weaponsButton.gameObject, "WeaponsNavAlertBadge", typeof(WeaponsNavAlertBadge));
+		};
+		content[typeof(DialogManager)] = c => {
+			var dialogs = (DialogManager)c;
+			// Dialog prefabs whose field names don't say "prefab" would otherwise get live placeholder children.
+			dialogs.ItemInfoPanel = Wire(dialogs.ItemInfoPanel, DialogPrefab<ItemInfoTooltip>());
+			dialogs.BoostInfoPanel = Wire(dialogs.BoostInfoPanel, DialogPrefab<BoostInfoPanel>());
+			dialogs.SettingsPanel = Wire(dialogs.SettingsPanel, DialogPrefab<SettingsDialog>());
+			dialogs.GenericMessageDialog = Wire(dialogs.GenericMessageDialog, DialogPrefab<GenericMessageDialog>());
+			dialogs.ExitAppDialog = Wire(dialogs.ExitAppDialog, DialogPrefab<ExitAppDialog>());
+			dialogs.StatsDialog = Wire(dialogs.StatsDialog, DialogPrefab<StatsDialog>());
+			dialogs.BusinessInfoTooltip = Wire(dialogs.BusinessInfoTooltip, DialogPrefab<BusinessInfoTooltip>());
+			dialogs.AttributionDialog = Wire(dialogs.AttributionDialog, DialogPrefab<AttributionDialog>());
+			dialogs.PromptForReviewDialog = Wire(dialogs.PromptForReviewDialog, DialogPrefab<PromptForReviewDialog>());
+			dialogs.NextPurchaseSaleInfo = Wire(dialogs.NextPurchaseSaleInfo, DialogPrefab<NextPurchaseSaleInfo>());
+			dialogs.SkillPointsDialog = Wire(dialogs.SkillPointsDialog, DialogPrefab<SkillPointsDialog>());
+		};
+	}
+
+	/// <summary>Puts the scene's own object where the loader had made a placeholder.</summary>
+	static T Wire<T>(T placeholder, T value) where T : Component {
+		UnityEngine.Object.DestroyImmediate(placeholder.gameObject);
+		return value;
 	}
 
 	/// <summary>
@@ -45,7 +112,7 @@ public static class Program {
 	public static void BuildMainScene() {
 		var camera = Add(null, "UICamera", typeof(Camera));
 		camera.tag = "UICamera";
-		var canvas = Add(null, "UICanvas", typeof(RectTransform), typeof(Canvas));
+		var canvas = Add(null, "UICanvas", typeof(Canvas));
 		canvas.tag = "UICanvas";
 		foreach (var tag in Tags.Skip(2)) {
 			Add(canvas, tag, typeof(RectTransform)).tag = tag;
@@ -65,60 +132,47 @@ public static class Program {
 			Add(managers, type.Name, type);
 		}
 
-		var city = Add(canvas, "CityArea", typeof(RectTransform), typeof(CityArea));
-		Add(city, "CityBackground", typeof(RectTransform), typeof(CityBackground));
-		var buildings = Add(city, "CityBuildingManager", typeof(RectTransform), typeof(CityBuildingManager));
+		// The rest is built inactive and woken at once, as a loaded scene is (each Awake sees its children).
+		var ui = Add(canvas, "UI");
+		ui.SetActive(false);
+		var city = Add(ui, "CityArea", typeof(CityArea));
+		Add(Add(city, "CityBackground", typeof(CityBackground)), "CitySkyline", typeof(CitySkyline));
+		var buildings = Add(city, "CityBuildingManager", typeof(CityBuildingManager));
 		foreach (var business in BusinessFactory.AllBusinesses) {
 			Add(buildings, business.id, typeof(RectTransform)).AddComponent<CityBuilding>().businessId = business.id;
 		}
 
-		var hud = Add(canvas, "HUD", typeof(RectTransform));
-		Add(hud, "CashBalanceLabel", typeof(Text), typeof(CashBalanceLabel));
-		Add(hud, "GemsBalanceLabel", typeof(Text), typeof(GemsBalanceLabel));
-		Add(hud, "AmmoHUD", typeof(RectTransform), typeof(AmmoHUD));
-		Add(hud, "MiddleBarBossInfo", typeof(RectTransform), typeof(MiddleBarBossInfo));
-		Add(hud, "SkillPointsButton", typeof(RectTransform), typeof(Button), typeof(SkillPointsButton));
-		Add(hud, "CashInButtonUI", typeof(RectTransform), typeof(Button), typeof(CashInButtonUI));
-		Add(hud, "PowerupsHUD", typeof(RectTransform), typeof(PowerupsHUD));
-		Add(hud, "AchievementsButton", typeof(RectTransform), typeof(Button), typeof(AchievementsButton));
-		Add(hud, "StatsButton", typeof(RectTransform), typeof(Button), typeof(StatsButton));
-		Add(hud, "SettingsButtonUI", typeof(RectTransform), typeof(Button), typeof(SettingsButtonUI));
-		Add(hud, "IdleIncomeUI", typeof(RectTransform), typeof(IdleIncomeUI));
+		var hud = Add(ui, "HUD");
+		Add(hud, "CashBalanceLabel", typeof(CashBalanceLabel));
+		Add(hud, "GemsBalanceLabel", typeof(GemsBalanceLabel));
+		Add(hud, "AmmoHUD", typeof(AmmoHUD));
+		Add(hud, "MiddleBarBossInfo", typeof(MiddleBarBossInfo));
+		Add(hud, "SkillPointsButton", typeof(Button), typeof(SkillPointsButton));
+		Add(hud, "CashInButtonUI", typeof(Button), typeof(CashInButtonUI));
+		Add(hud, "PowerupsHUD", typeof(PowerupsHUD));
+		Add(hud, "AchievementsButton", typeof(Button), typeof(AchievementsButton));
+		Add(hud, "StatsButton", typeof(Button), typeof(StatsButton));
+		Add(hud, "SettingsButtonUI", typeof(Button), typeof(SettingsButtonUI));
+		Add(hud, "IdleIncomeUI", typeof(IdleIncomeUI));
 
-		var panels = Add(canvas, "PanelManager", typeof(RectTransform), typeof(PanelManager));
-		var businesses = Add(panels, "Businesses", typeof(RectTransform), typeof(Canvas), typeof(BusinessesPanel));
-		Add(businesses, "BuyOptionSelect", typeof(RectTransform), typeof(BuyOptionSelect));
-		Add(businesses, "BusinessesList", typeof(RectTransform), typeof(BusinessesList));
-		var upgrades = Add(panels, "Upgrades", typeof(RectTransform), typeof(Canvas), typeof(UpgradesPanel));
-		Add(upgrades, "BuyAllUpgradesButton", typeof(RectTransform), typeof(Button), typeof(BuyAllUpgradesButton));
-		Add(upgrades, "BusinessUpgradesList", typeof(RectTransform), typeof(BusinessUpgradesList));
-		var weapons = Add(panels, "WeaponsPanel", typeof(RectTransform), typeof(Canvas), typeof(WeaponsPanel));
-		Add(weapons, "BuildAllWeaponsButton", typeof(RectTransform), typeof(Button), typeof(BuildAllWeaponsButton));
-		Add(weapons, "SkillsList", typeof(RectTransform), typeof(SkillsList));
-		Add(panels, "StorePanel", typeof(RectTransform), typeof(Canvas), typeof(StorePanel));
+		var panels = Add(ui, "PanelManager", typeof(PanelManager));
+		var businesses = Add(panels, "Businesses", typeof(BusinessesPanel));
+		Add(businesses, "BuyOptionSelect", typeof(BuyOptionSelect));
+		Add(businesses, "BusinessesList", typeof(BusinessesList));
+		var upgrades = Add(panels, "Upgrades", typeof(UpgradesPanel));
+		Add(upgrades, "BuyAllUpgradesButton", typeof(Button), typeof(BuyAllUpgradesButton));
+		Add(upgrades, "BusinessUpgradesList", typeof(BusinessUpgradesList));
+		var weapons = Add(panels, "WeaponsPanel", typeof(WeaponsPanel));
+		Add(weapons, "BuildAllWeaponsButton", typeof(Button), typeof(BuildAllWeaponsButton));
+		Add(weapons, "WeaponInventoryList", typeof(WeaponInventoryList));
+		Add(weapons, "SkillsList", typeof(SkillsList));
+		Add(panels, "StorePanel", typeof(StorePanel));
 
-		var nav = Add(canvas, "NavButtons", typeof(RectTransform), typeof(NavButtons)).GetComponent<NavButtons>();
-		AddNavButton<NavButton>(nav, "Businesses");
-		AddNavButton<NavButton>(nav, "Upgrades");
-		nav.weaponsButton = AddNavButton<WeaponsNavButton>(nav, "WeaponsPanel");
-		nav.storeButton = AddNavButton<StoreNavButton>(nav, "StorePanel");
-		nav.storeButton.gameObject.AddComponent<HittableUI>();
+		Add(ui, "NavButtons", typeof(NavButtons));
+		Add(ui, "DialogManager", typeof(DialogManager));
 
-		var dialogs = Add(canvas, "DialogManager", typeof(RectTransform), typeof(DialogManager)).GetComponent<DialogManager>();
-		// Dialog prefabs whose field names don't say "prefab" would otherwise get live placeholder children.
-		dialogs.ItemInfoPanel = DialogPrefab<ItemInfoTooltip>();
-		dialogs.BoostInfoPanel = DialogPrefab<BoostInfoPanel>();
-		dialogs.SettingsPanel = DialogPrefab<SettingsDialog>();
-		dialogs.GenericMessageDialog = DialogPrefab<GenericMessageDialog>();
-		dialogs.ExitAppDialog = DialogPrefab<ExitAppDialog>();
-		dialogs.StatsDialog = DialogPrefab<StatsDialog>();
-		dialogs.BusinessInfoTooltip = DialogPrefab<BusinessInfoTooltip>();
-		dialogs.AttributionDialog = DialogPrefab<AttributionDialog>();
-		dialogs.PromptForReviewDialog = DialogPrefab<PromptForReviewDialog>();
-		dialogs.NextPurchaseSaleInfo = DialogPrefab<NextPurchaseSaleInfo>();
-		dialogs.SkillPointsDialog = DialogPrefab<SkillPointsDialog>();
-
-		Add(canvas, "TutorialManager", typeof(RectTransform), typeof(TutorialManager));
+		Add(ui, "TutorialManager", typeof(TutorialManager));
+		ui.SetActive(true);
 	}
 
 	static T DialogPrefab<T>() where T : Component {
@@ -126,8 +180,7 @@ public static class Program {
 	}
 
 	static T AddNavButton<T>(NavButtons nav, string panel) where T : NavButton {
-		var go = Add(nav.gameObject, panel + "Button", typeof(RectTransform), typeof(Button));
-		var button = go.AddComponent<T>();
+		var button = Add(nav.gameObject, panel + "Button", typeof(T)).GetComponent<T>();
 		button.panel = panel;
 		return button;
 	}

@@ -18,6 +18,9 @@ namespace UnityEngine {
 
 		public static bool QuitRequested { get; internal set; }
 
+		/// <summary>What the game's scene and prefabs hold beside a script, as no scene or prefab is written: set by the start, run when the script is added, before its Awake.</summary>
+		public static readonly Dictionary<Type, Action<Component>> PrefabContent = new Dictionary<Type, Action<Component>>();
+
 		public static int FrameCount { get { return Time.frameCount; } }
 
 		public static void RunFrame() {

@@ -62,6 +62,9 @@ namespace UnityEngine {
 				c = (Component)Activator.CreateInstance(type, true);
 				Attach(c);
 				SerializedFields.Fill(c, depth);
+				for (var t = type; t != null; t = t.BaseType)
+					if (Engine.PrefabContent.TryGetValue(t, out var content))
+						content(c);
 			} finally {
 				Engine.suspend--;
 			}

@@ -7,6 +7,8 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine {
 	internal static class Instantiator {
+		static readonly Dictionary<Type, FieldInfo[]> copiedFields = new Dictionary<Type, FieldInfo[]>();
+
 		internal static Object Copy(Object original, Transform parent, bool worldPositionStays) {
 			var source = original as GameObject ?? ((Component)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -58,9 +60,12 @@ namespace UnityEngine {
 		}
 
 		static void CopyFields(Type t, object source, object copy, Dictionary<object, object> map) {
-			foreach (var f in t.GetFields(SerializedFields.Declared))
-				if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && SerializedFields.IsSerializableType(f.FieldType))
-					f.SetValue(copy, CopyValue(f.GetValue(source), map));
+			FieldInfo[] copied;
+			if (!copiedFields.TryGetValue(t, out copied))
+				copiedFields[t] = copied = Array.FindAll(t.GetFields(SerializedFields.Declared),
+					f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && SerializedFields.IsSerializableType(f.FieldType));
+			foreach (var f in copied)
+				f.SetValue(copy, CopyValue(f.GetValue(source), map));
 		}
 
 		static object CopyValue(object value, Dictionary<object, object> map) {

@@ -39,7 +39,8 @@ namespace UnityEngine {
 					continue;
 				foreach (var f in t.GetFields(Declared))
 					if (IsSerialized(f) && f.GetValue(target) == null) {
-						var blank = Blank(f.FieldType, f.Name, owner, depth, nesting);
+						bool wiredInEditor = !f.IsDefined(typeof(HideInInspector), false);
+						var blank = Blank(f.FieldType, f.Name, owner, wiredInEditor ? depth : PlaceholderLevels, nesting);
 						if (blank != null)
 							f.SetValue(target, blank);
 					}

@@ -5,6 +5,7 @@ namespace UnityEngine.EventSystems {
 	}
 
 	public class EventSystem : UIBehaviour {
+		public static EventSystem current;
 	}
 
 	public class BaseEventData {
