@@ -15,13 +15,18 @@ using UnityEngine.UI;
 
 public static class Program {
 
+	// The player's device locale (prices show as "$0.99").
+	static Program() {
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
+	}
+
 	static readonly string[] Tags = { "UICamera", "UICanvas", "ForegroundCanvas", "DropCrateRoot", "RandomDropRoot", "FadingTextRoot", "WeaponCollectRoot" };
 
 	public static int Main(string[] args) {
 		RegisterScenes();
 		SceneManager.LoadScene("Main");
 		if (args.Contains("--bot")) {
-			return RunBot();
+			return RunBot(new GameBotConfig());
 		}
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) {
@@ -55,28 +60,72 @@ public static class Program {
 				Add(c.gameObject, "ScrollRect", typeof(ScrollRect));
 			};
 		}
-		foreach (var type in new[] { typeof(CityBuilding), typeof(IdleIncomeUI), typeof(RandomizedDropTruck), typeof(ShellCasing), typeof(WeaponsNavButton) }) {
+		foreach (var type in new[] { typeof(CityBuilding), typeof(IdleIncomeUI), typeof(RandomizedDropTruck), typeof(ShellCasing) }) {
 			content[type] = c => c.gameObject.AddComponent<Animation>();
 		}
+		content[typeof(WeaponsNavButton)] = c => {
+			c.gameObject.AddComponent<Animation>();
+			Add(c.gameObject, "HitGlow", typeof(CanvasGroup));
+		};
 		content[typeof(CityBackground)] = c => Add(c.gameObject, "Sky", typeof(GradientColorModifier));
 		content[typeof(BossSpeechBubble)] = c => Add(c.gameObject, "Text", typeof(Text));
+		content[typeof(AchievementsDialog)] = c => Add(c.gameObject, "AchievementsList", typeof(AchievementsList));
+		content[typeof(AchievementListItemUI)] = c => ((AchievementListItemUI)c).collectButton.gameObject.AddComponent<Image>();
+		content[typeof(AchievementsButton)] = c => ((AchievementsButton)c).badgeLabel.transform.SetParent(((AchievementsButton)c).badgeRoot.transform, false);
+		content[typeof(Bullet)] = c => ((Bullet)c).speed = 3000f;
+		content[typeof(BossManager)] = c => {
+			var bosses = (BossManager)c;
+			bosses.superBullet1Pool.objectPrefab = Resources.Load<Rocket>("Rocket");
+			bosses.punchPool.objectPrefab = Resources.Load<Punch>("Punch");
+		};
 		content[typeof(HenchmanSkinConfig)] = c => ((HenchmanSkinConfig)c).ClothesColors = new[] { new HenchmanClothesColor() };
+		// A weapon's row has a slot for each of its parts (two in the shipped config): a craft refreshes every slot.
+		content[typeof(ItemInventoryRow)] = c => {
+			var row = (ItemInventoryRow)c;
+			UnityEngine.Object.DestroyImmediate(row.itemUis[0].gameObject);
+			row.itemUis = Enumerable.Range(1, 2).Select(i => Add(c.gameObject, "itemUi" + i, typeof(ItemListItem)).GetComponent<ItemListItem>()).ToArray();
+			row.animationSpeed = 1f;
+		};
+		content[typeof(SettingsDialog)] = c => {
+			foreach (var type in new[] { typeof(MusicToggleUI), typeof(SfxToggleUI), typeof(PushNotificationsToggle), typeof(GooglePlayGamesSettings) }) {
+				Add(c.gameObject, type.Name, type);
+			}
+		};
 		content[typeof(SpinValueLabel)] = c => c.gameObject.AddComponent<Text>();
 		content[typeof(NavButton)] = c => c.gameObject.AddComponent<Button>();
 		content[typeof(Button)] = c => Add(c.gameObject, "Text", typeof(Text));
 		content[typeof(GameCanvasScaler)] = c => c.gameObject.AddComponent<Canvas>();
 		content[typeof(DialogScreenBlock)] = c => c.gameObject.AddComponent<CanvasGroup>();
+		content[typeof(ForceUpgradeDialog)] = c => Add(c.gameObject, "UpgradeButton", typeof(Button), typeof(ButtonShine));
 		content[typeof(Safe)] = c => c.gameObject.AddComponent<UIImageAnimation>();
 		content[typeof(SkillPointsButton)] = c => c.gameObject.AddComponent<HittableUI>();
+		// The skills are listed in the skill points dialog (a skill's upgrade refreshes the dialog it is in).
+		content[typeof(SkillPointsDialog)] = c => Add(c.gameObject, "SkillsList", typeof(SkillsList));
 		content[typeof(HenchmanWalkController)] = c => c.gameObject.AddComponent<HenchmanCharacter>();
 		content[typeof(StoreNavButton)] = c => c.gameObject.AddComponent<HittableUI>();
+		content[typeof(PurchaseListItem)] = c => {
+			var row = (PurchaseListItem)c;
+			foreach (var part in new Component[] { row.saleTextLayout, row.originalRewardLabel, row.saleRewardLabel }) {
+				part.transform.SetParent(row.saleOverlay.transform, false);
+			}
+		};
 		content[typeof(CityBuilding)] = c => {
 			c.gameObject.AddComponent<Animation>();
 			((CityBuilding)c).floorsRectT.gameObject.AddComponent<VerticalLayoutGroupVariableRowHeight>();
+			// Its looks: base, a floor and a roof once bought, a floor more at each speed and profit milestone.
+			((CityBuilding)c).looksByUpgradeLevel = new[] { 1, 10, 25, 50, 100 }.Select(level => new CityBuilding.UpgradeLevelLook {
+				level = level,
+				basePrefab = Resources.Load<CityBuildingBase>("City/Base"),
+				roofPrefab = Resources.Load<CityBuildingRoof>("City/Roof"),
+				floorsToAdd = new[] { Resources.Load<CityBuildingFloor>("City/Floor") },
+				decorationsToAdd = new CityBuildingDecoration[0]
+			}).ToArray();
 		};
+		// A floor finds its building from its parents.
+		content[typeof(CityBuildingFloor)] = c => UnityEngine.Object.DestroyImmediate(((CityBuildingFloor)c).building.gameObject);
 		content[typeof(NavButtons)] = c => {
 			var nav = (NavButtons)c;
-			AddNavButton<NavButton>(nav, "Businesses");
+			Add(AddNavButton<NavButton>(nav, "Businesses").gameObject, "BusinessNavAlertBadge", typeof(BusinessNavAlertBadge));
 			AddNavButton<NavButton>(nav, "Upgrades");
 			nav.weaponsButton = Wire(nav.weaponsButton, AddNavButton<WeaponsNavButton>(nav, "WeaponsPanel"));
 			nav.storeButton = Wire(nav.storeButton, AddNavButton<StoreNavButton>(nav, "StorePanel"));
@@ -141,6 +190,8 @@ public static class Program {
 		foreach (var business in BusinessFactory.AllBusinesses) {
 			Add(buildings, business.id, typeof(RectTransform)).AddComponent<CityBuilding>().businessId = business.id;
 		}
+		// The hired gun of the auto attack power-up, offscreen until it is activated.
+		Add(ui, "AutoAttackCharacter", typeof(RectTransform), typeof(AutoAttackCharacter));
 
 		var hud = Add(ui, "HUD");
 		Add(hud, "CashBalanceLabel", typeof(CashBalanceLabel));
@@ -154,9 +205,13 @@ public static class Program {
 		Add(hud, "StatsButton", typeof(Button), typeof(StatsButton));
 		Add(hud, "SettingsButtonUI", typeof(Button), typeof(SettingsButtonUI));
 		Add(hud, "IdleIncomeUI", typeof(IdleIncomeUI));
+		Add(hud, "WatchAdForProfitUI", typeof(Button), typeof(WatchAdForProfitUI));
 
 		var panels = Add(ui, "PanelManager", typeof(PanelManager));
 		var businesses = Add(panels, "Businesses", typeof(BusinessesPanel));
+		var businessesPanel = businesses.GetComponent<BusinessesPanel>();
+		UnityEngine.Object.DestroyImmediate(businessesPanel.buyAllButton);
+		businessesPanel.buyAllButton = Add(businesses, "BuyAllBusinessesButton", typeof(Button), typeof(BuyAllBusinessesButton));
 		Add(businesses, "BuyOptionSelect", typeof(BuyOptionSelect));
 		Add(businesses, "BusinessesList", typeof(BusinessesList));
 		var upgrades = Add(panels, "Upgrades", typeof(UpgradesPanel));
@@ -165,7 +220,6 @@ public static class Program {
 		var weapons = Add(panels, "WeaponsPanel", typeof(WeaponsPanel));
 		Add(weapons, "BuildAllWeaponsButton", typeof(Button), typeof(BuildAllWeaponsButton));
 		Add(weapons, "WeaponInventoryList", typeof(WeaponInventoryList));
-		Add(weapons, "SkillsList", typeof(SkillsList));
 		Add(panels, "StorePanel", typeof(StorePanel));
 
 		Add(ui, "NavButtons", typeof(NavButtons));
@@ -234,7 +288,12 @@ public static class Program {
 			Console.WriteLine("Unknown command: " + line);
 			break;
 		}
-		return !Engine.QuitRequested;
+		// The game asked to quit (Application.Quit): the player quits as it does.
+		if (Engine.QuitRequested) {
+			Quit();
+			return false;
+		}
+		return true;
 	}
 
 	public static void Quit() {
@@ -268,6 +327,8 @@ public static class Program {
 		if (parameter == null) {
 			receiver.SendMessage(method);
 		} else if (typeof(BaseEventData).IsAssignableFrom(parameter.ParameterType)) {
+			// The pointer is a touch there, for this frame.
+			Input.SimulateTap(receiver.transform.position);
 			receiver.SendMessage(method, new PointerEventData(EventSystem.current) { position = receiver.transform.position, pressPosition = receiver.transform.position });
 		} else {
 			receiver.SendMessage(method, arg == null ? null : Convert.ChangeType(arg, parameter.ParameterType, CultureInfo.InvariantCulture));
@@ -289,16 +350,20 @@ public static class Program {
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	static int RunBot() {
+	public static int RunBot(GameBotConfig config) {
 		bool finished = false;
-		var bot = GameBotController.Exec(new GameBotConfig());
+		// The scene's Starts run first (GameLaunchManager sets the normal speed), as in the game.
+		Engine.RunFrame();
+		var bot = GameBotController.Exec(config);
 		bot.OnExecFinished += () => finished = true;
 		// The cap keeps a bot that never reaches its stop condition from running forever.
-		for (int frame = 0; !finished && frame < 2000000; frame++) {
+		int frame = 0;
+		for (; !finished && frame < 2000000; frame++) {
 			Engine.RunFrame();
 		}
 		var data = GameDataManager.Instance.Data;
-		Console.WriteLine("Bot " + (finished ? "finished" : "stopped at the frame cap") + ": cycle " + GameCycleManager.Instance.CycleNumber
+		Console.WriteLine("Bot " + (finished ? "finished" : "stopped at the frame cap") + " after " + frame + " frames, "
+			+ TimeHelper.IntervalToShortestString2(bot.timeElapsed) + " of game time: cycle " + GameCycleManager.Instance.CycleNumber
 			+ ", cash " + NumberFormat.LetterSuffix(data.CashBalance, 2) + ", businesses owned " + GameDataQuery.BusinessesOwned.Count);
 		foreach (var business in BusinessFactory.AllBusinesses.Where(b => b.data.isPurchased)) {
 			Console.WriteLine("  " + business.id + " level " + business.upgradeLevel);

@@ -25,7 +25,12 @@ public static class NumberFormat
 		if (tier == 0 && value == Math.Floor(value)) {
 			return value.ToString("0");
 		}
-		return (value / Math.Pow(1000, tier)).ToString("F" + decimals);
+		double shown = value / Math.Pow(1000, tier);
+		// A value that rounds to zero shows no sign ("0.00", not .NET's "-0.00"), as on Unity's runtime.
+		if (Math.Round(shown, decimals) == 0) {
+			shown = 0;
+		}
+		return shown.ToString("F" + decimals);
 	}
 
 	public static string SuffixOnly(double value)

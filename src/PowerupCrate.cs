@@ -57,6 +57,8 @@ public class PowerupCrate : MonoBehaviour, IPointerDownHandler, IPointerEnterHan
 
 		Poof();
 
+		// Inactive at once, so searches later this frame (the bot's) no longer find it.
+		gameObject.SetActive(false);
 		Destroy(gameObject);
 	}
 

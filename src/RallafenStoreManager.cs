@@ -53,6 +53,7 @@ public class RallafenStoreManager : MonoBehaviour
 		StoreEvents.OnMarketPurchase -= onSoomlaMarketPurchase;
 		StoreEvents.OnUnexpectedStoreError -= onUnexpectedStoreError;
 		StoreEvents.OnMarketPurchaseCancelled -= onMarketPurchaseCanceled;
+		hasCalledSoomlaInit = false;
 	}
 
 	public void OnSoomlaStoreInitialized ()

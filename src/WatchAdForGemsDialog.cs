@@ -62,6 +62,7 @@ public class WatchAdForGemsDialog : Dialog {
     // The second argument is capped at 35, so a reward of 40 passes 40 and 35.
     GemsPurchasedAnimation.ShowAnimation(gemReward, UnityEngine.Mathf.Min(gemReward,35));
     GameDataManager.Instance.Data.IncrementGems(gemReward, areFree: true);
+    GameDataManager.Instance.Data.TotalAdsViewed++;
     Hide();
   }
 

@@ -2,8 +2,11 @@ using UnityEngine;
 using UpgradeModule.Model;
 
 /// <summary>
-/// A component that adds nothing to MonoBehaviour.
+/// The HUD button that starts the profit boost: a rewarded video doubles profit for a while.
 /// </summary>
 public class WatchAdForProfitUI : MonoBehaviour {
 
+	public void OnClick() {
+		WatchAdForProfitManager.Instance.WatchAd(null);
+	}
 }

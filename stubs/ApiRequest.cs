@@ -7,6 +7,12 @@ public class ApiRequest
 {
 	public static bool Verbose = false;
 
+	/// <summary>For tests: every request the server received, in order.</summary>
+	public static readonly List<ApiRequest> ReceivedForTests = new List<ApiRequest>();
+
+	/// <summary>For tests: the next Send fails as a lost connection does (no response: null).</summary>
+	public static bool FailNextSendForTests;
+
 	public Action<ApiResponse> callback;
 
 	private string endpoint;
@@ -20,10 +26,23 @@ public class ApiRequest
 		fields[name] = value;
 	}
 
+	public string Endpoint {
+		get { return endpoint; }
+	}
+
+	public Dictionary<string, string> Fields {
+		get { return fields; }
+	}
+
 	public void Send() {
 		if (Verbose) Debug.Log("ApiRequest " + endpoint + " (" + string.Join(", ", fields.Keys) + ")");
+		bool failed = FailNextSendForTests;
+		FailNextSendForTests = false;
+		if (!failed) {
+			ReceivedForTests.Add(this);
+		}
 		if (callback != null) {
-			callback(new ApiResponse(true));
+			callback(failed ? null : new ApiResponse(true));
 		}
 	}
 }

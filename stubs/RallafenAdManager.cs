@@ -1,4 +1,4 @@
-// Stand-in for the game's rewarded-video ad wrapper (the ad network can't be had): a video is always available and is reported watched to the end on the next frame.
+// Stand-in for the game's rewarded-video ad wrapper (the ad network can't be had): a video is always available and is reported watched to the end on the next frame; the offer wall only logs that it would open.
 using System;
 using UnityEngine;
 
@@ -40,6 +40,10 @@ public class RallafenAdManager
 
 	public void CancelShowRewardedVideo() {
 		pendingCallback = null;
+	}
+
+	public void ShowOfferWall() {
+		Debug.Log("RallafenAdManager: the offer wall would open");
 	}
 
 	/// <summary>

@@ -13,6 +13,8 @@ namespace MonsterLove.StateMachine
 		private Enum currentState;
 		private float timeEnteredState;
 		private Coroutine enterRoutine;
+		private bool changing;
+		private Enum pendingState;
 
 		public float timeInCurrentState {
 			get { return Time.time - timeEnteredState; }
@@ -42,29 +44,42 @@ namespace MonsterLove.StateMachine
 			runner.machine = this;
 		}
 
+		/// <summary>
+		/// A change asked for while a state is being left or entered is made on the next frame, after
+		/// the engine has run the rest of this one (callers chain states from their _Enter).
+		/// </summary>
 		public void ChangeState(Enum newState) {
-			if (enterRoutine != null) {
-				StopCoroutine(enterRoutine);
-				enterRoutine = null;
+			if (changing) {
+				pendingState = newState;
+				return;
 			}
-			if (currentState != null) {
-				callStateMethod(currentState, "_Exit");
-			}
-
-			currentState = newState;
-			timeEnteredState = Time.time;
-
-			IEnumerator routine = callStateMethod(newState, "_Enter");
-			if (routine != null) {
-				Coroutine started = StartCoroutine(routine);
-				// Its first step may already have changed state (a new box of the enum).
-				if (ReferenceEquals(currentState, newState)) {
-					enterRoutine = started;
+			changing = true;
+			pendingState = null;
+			try {
+				if (enterRoutine != null) {
+					StopCoroutine(enterRoutine);
+					enterRoutine = null;
 				}
+				if (currentState != null) {
+					callStateMethod(currentState, "_Exit");
+				}
+
+				currentState = newState;
+				timeEnteredState = Time.time;
+
+				IEnumerator routine = callStateMethod(newState, "_Enter");
+				if (routine != null) {
+					enterRoutine = StartCoroutine(routine);
+				}
+			} finally {
+				changing = false;
 			}
 		}
 
 		internal void UpdateState() {
+			if (pendingState != null) {
+				ChangeState(pendingState);
+			}
 			if (currentState != null) {
 				callStateMethod(currentState, "_Update");
 			}

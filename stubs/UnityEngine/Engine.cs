@@ -13,7 +13,7 @@ namespace UnityEngine {
 		static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static int assetDepth, suspend;
-		internal static bool inFrame;
+		internal static bool inFrame, paused;
 		internal static string pendingScene;
 
 		public static bool QuitRequested { get; internal set; }
@@ -24,6 +24,11 @@ namespace UnityEngine {
 		public static int FrameCount { get { return Time.frameCount; } }
 
 		public static void RunFrame() {
+			// A paused (background) app gets no frames; only the wall clock runs on.
+			if (paused) {
+				Time.unscaledNow += Time.FrameTime;
+				return;
+			}
 			inFrame = true;
 			Time.Advance();
 			while (pendingStart.Count > 0) {
@@ -63,6 +68,10 @@ namespace UnityEngine {
 		}
 
 		public static void Reset() {
+			// As the player's teardown on quit: every scene object gets OnDisable/OnDestroy, so none stays subscribed to static events.
+			foreach (var go in objects.ToArray())
+				if (go.InScene && go.transform.parent == null)
+					DestroyNow(go);
 			foreach (var go in objects) {
 				go.destroyed = true;
 				foreach (var c in go.components)
@@ -74,7 +83,7 @@ namespace UnityEngine {
 			coroutines.Clear();
 			destroyQueue.Clear();
 			assetDepth = suspend = 0;
-			inFrame = false;
+			inFrame = paused = false;
 			pendingScene = null;
 			QuitRequested = false;
 			Time.Reset();
@@ -84,6 +93,7 @@ namespace UnityEngine {
 		}
 
 		public static void BroadcastApplicationPause(bool paused) {
+			Engine.paused = paused;
 			Broadcast("OnApplicationPause", paused);
 			if (paused)
 				PlayerPrefs.Save();

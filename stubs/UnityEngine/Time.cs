@@ -25,8 +25,9 @@ namespace UnityEngine {
 			unscaledNow += FrameTime;
 		}
 
+		/// <summary>A relaunch in the same process (a test's): the unscaled clock, which the game's wall clock runs on, goes on.</summary>
 		internal static void Reset() {
-			now = unscaledNow = levelLoadedAt = 0;
+			now = levelLoadedAt = 0;
 			frameCount = 0;
 			deltaTime = FrameTime;
 			timeScale = 1f;

@@ -156,7 +156,6 @@ namespace Core.Model
                        );
 
                    data.boostedAmmoCountWhenActivated = data.boostedAmmoCount;
-                   data.totalTimesActivated++;
                     
                    // The boosted count is also added to the stamina balance at once.
                    FightDataManager.Instance.fightGameData.IncrementStamina(data.boostedAmmoCount);
