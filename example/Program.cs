@@ -86,6 +86,14 @@ public static class Program {
 			row.itemUis = Enumerable.Range(1, 2).Select(i => Add(c.gameObject, "itemUi" + i, typeof(ItemListItem)).GetComponent<ItemListItem>()).ToArray();
 			row.animationSpeed = 1f;
 		};
+		// Its row and ingredient are given by AnimateFor, not held by the prefab.
+		content[typeof(WeaponCraftAnimation)] = c => {
+			var animation = (WeaponCraftAnimation)c;
+			UnityEngine.Object.DestroyImmediate(animation.inventorRow.gameObject);
+			UnityEngine.Object.DestroyImmediate(animation.itemUi.gameObject);
+			animation.inventorRow = null;
+			animation.itemUi = null;
+		};
 		content[typeof(SettingsDialog)] = c => {
 			foreach (var type in new[] { typeof(MusicToggleUI), typeof(SfxToggleUI), typeof(PushNotificationsToggle), typeof(GooglePlayGamesSettings) }) {
 				Add(c.gameObject, type.Name, type);

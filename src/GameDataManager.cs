@@ -25,6 +25,9 @@ public class GameDataManager : MonoBehaviour
         // 2) Connect with Save system  
         hasSentSessionStart = false;
         Data = GameData.LoadFromPersistence();
+        // Items and power-ups are cached with the save data they were made from; a reloaded scene loads new data.
+        ItemFactory.InvalidateCache();
+        PowerUpFactory.PowerUpDictionary.Clear();
         autoSaveDataInterval = GameConstants.Instance.GetInt("autoSaveDataInterval", 10);
     }
 

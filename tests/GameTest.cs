@@ -1,5 +1,10 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using Core.Model;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,9 +26,37 @@ public abstract class GameTest : IDisposable {
 	/// <summary>Starts the game again in the same save folder, as a player reopening the app.</summary>
 	protected void Launch() {
 		Engine.Reset();
+		RestoreStatics();
 		Program.RegisterScenes();
 		SceneManager.LoadScene("Main");
 		Engine.RunFrame();
+	}
+
+	static Dictionary<FieldInfo, object> freshStatics;
+
+	/// <summary>
+	/// The game's statics as a new process of the app has them (the engine stand-in resets its own).
+	/// </summary>
+	static void RestoreStatics() {
+		if (freshStatics == null) {
+			var types = typeof(GameDataManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters && !(t.Namespace ?? "").StartsWith("UnityEngine"));
+			freshStatics = new Dictionary<FieldInfo, object>();
+			foreach (var type in types) {
+				RuntimeHelpers.RunClassConstructor(type.TypeHandle);
+				foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+					if (!field.IsLiteral && !field.IsInitOnly) {
+						freshStatics[field] = Copy(field.GetValue(null));
+					}
+				}
+			}
+		}
+		foreach (var pair in freshStatics) {
+			pair.Key.SetValue(null, Copy(pair.Value));
+		}
+	}
+
+	static object Copy(object value) {
+		return value is ICollection ? Activator.CreateInstance(value.GetType(), value) : value;
 	}
 
 	protected static GameData Data {

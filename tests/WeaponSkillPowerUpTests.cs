@@ -1,25 +1,9 @@
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using Core.Model;
 using UnityEngine;
 using Xunit;
 
 public class WeaponSkillPowerUpTests : GameTest {
-
-	public WeaponSkillPowerUpTests() {
-		ForgetModelOfEarlierLaunches();
-		Launch();
-	}
-
-	/// <summary>
-	/// ItemFactory and PowerUpFactory keep their Items and PowerUps, each bound to the save data it was
-	/// made from, for the life of the process; a relaunch loads new save data.
-	/// </summary>
-	static void ForgetModelOfEarlierLaunches() {
-		((IDictionary)typeof(ItemFactory).GetField("_itemDictionary", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-		PowerUpFactory.PowerUpDictionary.Clear();
-	}
 
 	static Item Pistol { get { return ItemFactory.ById("pistol"); } }
 	static Item Barrel { get { return ItemFactory.ById("pistol_barrel"); } }

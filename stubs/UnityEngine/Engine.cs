@@ -87,6 +87,7 @@ namespace UnityEngine {
 			pendingScene = null;
 			QuitRequested = false;
 			Time.Reset();
+			Random.InitState(12345);
 			Input.EndFrame();
 			Resources.Clear();
 			PlayerPrefs.Clear();

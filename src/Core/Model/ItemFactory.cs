@@ -49,6 +49,15 @@ namespace Core.Model
 
 
         /// <summary>
+        /// Drops the cached Items, which hold the save data they were made from.
+        /// </summary>
+        public static void InvalidateCache()
+        {
+            _itemDictionary.Clear();
+        }
+
+
+        /// <summary>
         /// Builds a new list on every access, in prefab order. An entry is null when ById finds no
         /// config for a listed id.
         /// </summary>

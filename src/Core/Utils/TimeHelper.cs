@@ -12,7 +12,8 @@ namespace Core.Utils
 	/// </summary>
 	public static class TimeHelper
 	{
-		static readonly double startTimestamp = ToTimestamp(DateTime.UtcNow);
+		// Whole seconds, so frame times add to it alike on every run.
+		static readonly double startTimestamp = Math.Floor(ToTimestamp(DateTime.UtcNow));
 		static double now;
 		static bool ticked;
 
