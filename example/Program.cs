@@ -373,6 +373,9 @@ public static class Program {
 		Console.WriteLine("Bot " + (finished ? "finished" : "stopped at the frame cap") + " after " + frame + " frames, "
 			+ TimeHelper.IntervalToShortestString2(bot.timeElapsed) + " of game time: cycle " + GameCycleManager.Instance.CycleNumber
 			+ ", cash " + NumberFormat.LetterSuffix(data.CashBalance, 2) + ", businesses owned " + GameDataQuery.BusinessesOwned.Count);
+		Console.WriteLine("It played " + data.SessionCount + " sessions: " + data.BusinessLevelUpsPurchasedTotal + " business levels bought, boss "
+			+ data.HighestBossReached + " reached, " + data.CaughtCratesTotalCount + " crates caught, " + data.TotalAdsViewed + " ads watched, "
+			+ data.TotalGemsSpent + " gems spent; this cycle:");
 		foreach (var business in BusinessFactory.AllBusinesses.Where(b => b.data.isPurchased)) {
 			Console.WriteLine("  " + business.id + " level " + business.upgradeLevel);
 		}

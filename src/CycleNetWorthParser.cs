@@ -9,20 +9,10 @@ public class CycleNetWorthParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var list = dataObject as List<object>;
+		var requirements = Numbers(dataObject);
 		// GameCycleManager always reads the first requirement.
-		if (list == null || list.Count == 0) {
+		if (requirements == null || requirements.Count == 0) {
 			return false;
-		}
-
-		var requirements = new List<double>();
-		foreach (var entry in list) {
-			double value;
-			if (!double.TryParse(System.Convert.ToString(entry, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
-				return false;
-			}
-
-			requirements.Add(value);
 		}
 
 		var holder = CycleConfigDataPrefab.Instance;
@@ -30,5 +20,27 @@ public class CycleNetWorthParser : GameConfigSectionParser {
 		SetPrefabDirty(holder);
 
 		return true;
+	}
+
+	/// <summary>
+	/// The section as a list of numbers; null when it isn't a list or holds something else.
+	/// </summary>
+	public static List<double> Numbers(object section)
+	{
+		var list = section as List<object>;
+		if (list == null) {
+			return null;
+		}
+
+		var numbers = new List<double>();
+		foreach (var entry in list) {
+			double value;
+			if (!double.TryParse(System.Convert.ToString(entry, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
+				return null;
+			}
+
+			numbers.Add(value);
+		}
+		return numbers;
 	}
 }

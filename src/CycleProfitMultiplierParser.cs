@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 
 public class CycleProfitMultiplierParser : GameConfigSectionParser {
 
@@ -9,19 +8,9 @@ public class CycleProfitMultiplierParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var list = dataObject as List<object>;
-		if (list == null) {
+		var multipliers = CycleNetWorthParser.Numbers(dataObject);
+		if (multipliers == null) {
 			return false;
-		}
-
-		var multipliers = new List<double>();
-		foreach (var entry in list) {
-			double value;
-			if (!double.TryParse(System.Convert.ToString(entry, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
-				return false;
-			}
-
-			multipliers.Add(value);
 		}
 
 		var holder = CycleConfigDataPrefab.Instance;
