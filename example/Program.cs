@@ -20,7 +20,8 @@ public static class Program {
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
 	}
 
-	static readonly string[] Tags = { "UICamera", "UICanvas", "ForegroundCanvas", "DropCrateRoot", "RandomDropRoot", "FadingTextRoot", "WeaponCollectRoot" };
+	// The scene's tagged roots under the UI canvas, each tagged with its name (TaggedObjects finds them).
+	static readonly string[] TaggedRoots = { "ForegroundCanvas", "DropCrateRoot", "RandomDropRoot", "FadingTextRoot", "WeaponCollectRoot" };
 
 	public static int Main(string[] args) {
 		RegisterScenes();
@@ -171,8 +172,8 @@ public static class Program {
 		camera.tag = "UICamera";
 		var canvas = Add(null, "UICanvas", typeof(Canvas));
 		canvas.tag = "UICanvas";
-		foreach (var tag in Tags.Skip(2)) {
-			Add(canvas, tag, typeof(RectTransform)).tag = tag;
+		foreach (var tag in TaggedRoots) {
+			Add(canvas, tag).tag = tag;
 		}
 		Add(canvas, "SceneRoot", typeof(SceneRoot));
 
@@ -196,10 +197,10 @@ public static class Program {
 		Add(Add(city, "CityBackground", typeof(CityBackground)), "CitySkyline", typeof(CitySkyline));
 		var buildings = Add(city, "CityBuildingManager", typeof(CityBuildingManager));
 		foreach (var business in BusinessFactory.AllBusinesses) {
-			Add(buildings, business.id, typeof(RectTransform)).AddComponent<CityBuilding>().businessId = business.id;
+			Add(buildings, business.id).AddComponent<CityBuilding>().businessId = business.id;
 		}
 		// The hired gun of the auto attack power-up, offscreen until it is activated.
-		Add(ui, "AutoAttackCharacter", typeof(RectTransform), typeof(AutoAttackCharacter));
+		Add(ui, "AutoAttackCharacter", typeof(AutoAttackCharacter));
 
 		var hud = Add(ui, "HUD");
 		Add(hud, "CashBalanceLabel", typeof(CashBalanceLabel));

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.Globalization;
 using Core.Model;
-using UnityEngine;
 
 public class AchievementConfigParser : GameConfigSectionParser {
 
@@ -11,17 +9,9 @@ public class AchievementConfigParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var list = dataObject as List<object>;
-		if (list == null) {
-			return false;
-		}
-
-		var achievements = new List<AchievementConfig>();
-		foreach (var entry in list) {
-			var dict = entry as Dictionary<string, object>;
-			if (dict == null || !dict.ContainsKey("id")) {
-				Debug.LogWarning("Skipping invalid achievement config: " + JsonHelper.Serialize(entry));
-				continue;
+		var achievements = DataFactoryHelper.ParseList(dataObject, dict => {
+			if (!dict.ContainsKey("id")) {
+				return null;
 			}
 
 			var achievement = new AchievementConfig {
@@ -33,12 +23,13 @@ public class AchievementConfigParser : GameConfigSectionParser {
 				baseValue = dict.GetDictionaryDouble("baseValue"),
 				linearIncrease = dict.GetDictionaryDouble("linearIncrease"),
 				increaseMultiplier = dict.GetDictionaryDouble("increaseMultiplier"),
-				manualValues = dict.GetDictionaryList<object>("manualValues").ConvertAll(v => System.Convert.ToDouble(v, CultureInfo.InvariantCulture)),
-				limit = dict.GetDictionaryInt("limit")
+				manualValues = DataFactoryHelper.ParseNumbers(dict.GetValueOrDefault("manualValues"))
 			};
 			achievement.BuildCache();
-
-			achievements.Add(achievement);
+			return achievement;
+		});
+		if (achievements == null) {
+			return false;
 		}
 
 		var holder = AchievementConfigPrefab.Instance;

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using Core.Model;
-using UnityEngine;
 
 public class BusinessUpgradeConfigParser : GameConfigSectionParser {
 
@@ -10,31 +8,20 @@ public class BusinessUpgradeConfigParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var list = dataObject as List<object>;
-		if (list == null) {
+		var upgrades = DataFactoryHelper.ParseList(dataObject, dict => !dict.ContainsKey("id") ? null : new BusinessUpgradeConfig {
+			id = dict.GetDictionaryValue("id"),
+			title = dict.GetDictionaryValue("title"),
+			description = dict.GetDictionaryValue("description"),
+			imageName = dict.GetDictionaryValue("imageName"),
+			businessId = dict.GetDictionaryValue("businessId"),
+			cost = dict.GetDictionaryDouble("cost"),
+			profitMultiplier = dict.GetDictionaryDouble("profitMultiplier"),
+			speedMultiplier = dict.GetDictionaryDouble("speedMultiplier"),
+			valueIncrease = dict.GetDictionaryDouble("valueIncrease"),
+			visibleInList = dict.GetDictonaryBool("visibleInList", true)
+		});
+		if (upgrades == null) {
 			return false;
-		}
-
-		var upgrades = new List<BusinessUpgradeConfig>();
-		foreach (var entry in list) {
-			var dict = entry as Dictionary<string, object>;
-			if (dict == null || !dict.ContainsKey("id")) {
-				Debug.LogWarning("Skipping invalid business upgrade config: " + JsonHelper.Serialize(entry));
-				continue;
-			}
-
-			upgrades.Add(new BusinessUpgradeConfig {
-				id = dict.GetDictionaryValue("id"),
-				title = dict.GetDictionaryValue("title"),
-				description = dict.GetDictionaryValue("description"),
-				imageName = dict.GetDictionaryValue("imageName"),
-				businessId = dict.GetDictionaryValue("businessId"),
-				cost = dict.GetDictionaryDouble("cost"),
-				profitMultiplier = dict.GetDictionaryDouble("profitMultiplier"),
-				speedMultiplier = dict.GetDictionaryDouble("speedMultiplier"),
-				valueIncrease = dict.GetDictionaryDouble("valueIncrease"),
-				visibleInList = dict.GetDictonaryBool("visibleInList", true)
-			});
 		}
 
 		var holder = BusinessUpgradeConfigPrefab.Instance;

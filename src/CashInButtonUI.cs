@@ -21,9 +21,7 @@ public class CashInButtonUI : MonoBehaviour {
 	void Update() {
 		var cycle = GameCycleManager.Instance;
 		progressLabel.text = Mathf.FloorToInt((float)Math.Min(1, cycle.CycleNetWorthProgress) * 100) + "%";
-		if (eligibleHighlight.activeSelf != cycle.IsEligibleToCycle) {
-			eligibleHighlight.SetActive(cycle.IsEligibleToCycle);
-		}
+		eligibleHighlight.SetActive(cycle.IsEligibleToCycle);
 	}
 
 	public void OnButtonClick() {

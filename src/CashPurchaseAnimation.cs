@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// Coins burst at the screen centre with a cash message. Visual only: the cash is granted by the
@@ -24,10 +23,8 @@ public class CashPurchaseAnimation : MonoBehaviour
 		msg.AddOutline(Color.black, 3f);
 	}
 
-	IEnumerator Start()
+	void Start()
 	{
-		yield return new WaitForSeconds(animationLength);
-
-		Destroy(gameObject);
+		Destroy(gameObject, animationLength);
 	}
 }

@@ -1,6 +1,3 @@
-using System.Collections.Generic;
-using System.Globalization;
-
 public class CycleNetWorthParser : GameConfigSectionParser {
 
 	public override string configDictionaryKey {
@@ -9,7 +6,7 @@ public class CycleNetWorthParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var requirements = Numbers(dataObject);
+		var requirements = DataFactoryHelper.ParseNumbers(dataObject);
 		// GameCycleManager always reads the first requirement.
 		if (requirements == null || requirements.Count == 0) {
 			return false;
@@ -20,27 +17,5 @@ public class CycleNetWorthParser : GameConfigSectionParser {
 		SetPrefabDirty(holder);
 
 		return true;
-	}
-
-	/// <summary>
-	/// The section as a list of numbers; null when it isn't a list or holds something else.
-	/// </summary>
-	public static List<double> Numbers(object section)
-	{
-		var list = section as List<object>;
-		if (list == null) {
-			return null;
-		}
-
-		var numbers = new List<double>();
-		foreach (var entry in list) {
-			double value;
-			if (!double.TryParse(System.Convert.ToString(entry, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
-				return null;
-			}
-
-			numbers.Add(value);
-		}
-		return numbers;
 	}
 }

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 public class CycleProfitMultiplierParser : GameConfigSectionParser {
 
 	public override string configDictionaryKey {
@@ -8,7 +6,7 @@ public class CycleProfitMultiplierParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var multipliers = CycleNetWorthParser.Numbers(dataObject);
+		var multipliers = DataFactoryHelper.ParseNumbers(dataObject);
 		if (multipliers == null) {
 			return false;
 		}

@@ -47,6 +47,52 @@ public static class DataFactoryHelper
 	}
 
 	/// <summary>
+	/// Each entry of a JSON list made into a T by fromDict; null when it isn't a list. Entries that
+	/// aren't objects, or that fromDict gives null for, are skipped with a warning.
+	/// </summary>
+	public static List<T> ParseList<T>(object list, Func<Dictionary<string, object>, T> fromDict) where T : class
+	{
+		var entries = list as List<object>;
+		if (entries == null) {
+			return null;
+		}
+
+		var parsed = new List<T>();
+		foreach (var entry in entries) {
+			var dict = entry as Dictionary<string, object>;
+			T value = dict == null ? null : fromDict(dict);
+			if (value == null) {
+				UnityEngine.Debug.LogWarning("Skipping invalid " + typeof(T).Name + ": " + JsonHelper.Serialize(entry));
+			} else {
+				parsed.Add(value);
+			}
+		}
+		return parsed;
+	}
+
+	/// <summary>
+	/// A JSON list of numbers; null when it isn't a list or holds something else.
+	/// </summary>
+	public static List<double> ParseNumbers(object list)
+	{
+		var entries = list as List<object>;
+		if (entries == null) {
+			return null;
+		}
+
+		var numbers = new List<double>();
+		foreach (var entry in entries) {
+			double value;
+			if (!double.TryParse(Convert.ToString(entry, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out value)) {
+				return null;
+			}
+
+			numbers.Add(value);
+		}
+		return numbers;
+	}
+
+	/// <summary>
 	/// Unknown names give default(T), the enum's first member.
 	/// </summary>
 	public static T EnumFromString<T>(this string name) where T : struct

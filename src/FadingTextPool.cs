@@ -34,9 +34,6 @@ public class FadingTextPool : MonoBehaviour {
 	/// Also takes texts back that callers parented to their own objects.
 	/// </summary>
 	public void Release(FadingText text) {
-		if (text == null || idleTexts.Contains(text)) {
-			return;
-		}
 		var outline = text.label.GetComponent<Outline>();
 		if (outline != null) {
 			DestroyImmediate(outline);

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using Core.IAP;
-using UnityEngine;
 
 public class GemRewardConfigParser : GameConfigSectionParser {
 
@@ -10,20 +8,9 @@ public class GemRewardConfigParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var list = dataObject as List<object>;
-		if (list == null) {
+		var rewards = DataFactoryHelper.ParseList(dataObject, GemRewardFactory.FromDictionary);
+		if (rewards == null) {
 			return false;
-		}
-
-		var rewards = new List<GemReward>();
-		foreach (var entry in list) {
-			var reward = GemRewardFactory.FromDictionary(entry as Dictionary<string, object>);
-			if (reward == null) {
-				Debug.LogWarning("Skipping invalid gem reward: " + JsonHelper.Serialize(entry));
-				continue;
-			}
-
-			rewards.Add(reward);
 		}
 
 		var holder = GemRewardsConfigPrefab.Instance;

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using Core.Model;
-using UnityEngine;
 
 public class ItemConfigParser : GameConfigSectionParser {
 
@@ -10,20 +8,9 @@ public class ItemConfigParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var list = dataObject as List<object>;
-		if (list == null) {
+		var items = DataFactoryHelper.ParseList(dataObject, ItemConfigFactory.FromDictionary);
+		if (items == null) {
 			return false;
-		}
-
-		var items = new List<ItemConfig>();
-		foreach (var entry in list) {
-			var item = ItemConfigFactory.FromDictionary(entry as Dictionary<string, object>);
-			if (item == null) {
-				Debug.LogWarning("Skipping invalid item config: " + JsonHelper.Serialize(entry));
-				continue;
-			}
-
-			items.Add(item);
 		}
 
 		var holder = ItemConfigPrefab.Instance;

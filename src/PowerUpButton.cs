@@ -37,7 +37,7 @@ public class PowerUpButton : MonoBehaviour {
 		bool visible = up.data.quantity > 0 || up.IsActivated;
 
 		slideT = Mathf.Clamp(slideT + (visible ? Time.deltaTime : -Time.deltaTime), 0, slideTime);
-		transform.localPosition = Vector3.Lerp(shownPosition + hiddenOffset, shownPosition, slideTime > 0 ? slideT / slideTime : 1);
+		transform.localPosition = Vector3.Lerp(shownPosition + hiddenOffset, shownPosition, slideT / slideTime);
 		isInPosition = visible && slideT >= slideTime;
 
 		quantityLabel.text = up.data.quantity.ToString();

@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using Core.Model;
-using UnityEngine;
 
 public class SkillConfigParser : GameConfigSectionParser {
 
@@ -10,20 +8,9 @@ public class SkillConfigParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var list = dataObject as List<object>;
-		if (list == null) {
+		var skills = DataFactoryHelper.ParseList(dataObject, SkillConfigFactory.FromDictionary);
+		if (skills == null) {
 			return false;
-		}
-
-		var skills = new List<SkillConfig>();
-		foreach (var entry in list) {
-			var skill = SkillConfigFactory.FromDictionary(entry as Dictionary<string, object>);
-			if (skill == null) {
-				Debug.LogWarning("Skipping invalid skill config: " + JsonHelper.Serialize(entry));
-				continue;
-			}
-
-			skills.Add(skill);
 		}
 
 		var holder = SkillConfigPrefab.Instance;

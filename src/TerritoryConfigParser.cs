@@ -1,6 +1,4 @@
-using System.Collections.Generic;
 using Core.Model;
-using UnityEngine;
 
 public class TerritoryConfigParser : GameConfigSectionParser {
 
@@ -10,24 +8,10 @@ public class TerritoryConfigParser : GameConfigSectionParser {
 
 	public override bool Parse()
 	{
-		var list = dataObject as List<object>;
-		if (list == null) {
-			return false;
-		}
-
-		var territories = new List<TerritoryConfig>();
-		foreach (var entry in list) {
-			var dict = entry as Dictionary<string, object>;
-			if (dict == null) {
-				Debug.LogWarning("Skipping invalid territory config: " + JsonHelper.Serialize(entry));
-				continue;
-			}
-
-			territories.Add(TerritoryConfigFactory.FromDictionary(dict));
-		}
+		var territories = DataFactoryHelper.ParseList(dataObject, TerritoryConfigFactory.FromDictionary);
 
 		// TerritoryConfigFactory.FromBossNumber picks by index modulo the count.
-		if (territories.Count == 0) {
+		if (territories == null || territories.Count == 0) {
 			return false;
 		}
 

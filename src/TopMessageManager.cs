@@ -21,10 +21,6 @@ public class TopMessageManager : MonoBehaviour {
 	}
 
 	public static void ShowMessage(string richText) {
-		if (Instance == null) {
-			Debug.LogWarning("No TopMessageManager for message: " + richText);
-			return;
-		}
 		Instance.queuedMessages.Enqueue(richText);
 		if (Instance.timeLeft <= 0) {
 			Instance.showNext();

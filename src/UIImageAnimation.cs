@@ -26,9 +26,8 @@ public class UIImageAnimation : MonoBehaviour {
 	}
 
 	public void PlayReversed() {
+		Play();
 		reversed = true;
-		t = 0;
-		isPlaying = true;
 	}
 
 	void Update() {

@@ -15,7 +15,7 @@ public abstract class UIListController<TDisplay, TData> : MonoBehaviour where TD
 	public abstract void RefreshDisplayItem(TDisplay displayItem, TData dataItem);
 
 	public void Refresh() {
-		TData[] data = GetDataItems() ?? new TData[0];
+		TData[] data = GetDataItems();
 		for (int i = 0; i < data.Length; i++) {
 			if (i == rows.Count) {
 				rows.Add(itemPrefab.AddChild(transform));

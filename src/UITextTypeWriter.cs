@@ -29,7 +29,7 @@ public class UITextTypeWriter : MonoBehaviour {
 
 	void Update() {
 		elapsed += Time.deltaTime;
-		int count = secondsPerChar > 0 ? Mathf.Min(fullText.Length, Mathf.FloorToInt(elapsed / secondsPerChar)) : fullText.Length;
+		int count = Mathf.Min(fullText.Length, Mathf.FloorToInt(elapsed / secondsPerChar));
 		label.text = fullText.Substring(0, count);
 		if (count == fullText.Length) {
 			enabled = false;

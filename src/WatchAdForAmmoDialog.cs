@@ -55,9 +55,6 @@ public class WatchAdForAmmoDialog : Dialog {
 		RallafenAdManager.Instance.CancelShowRewardedVideo();
 	}
 
-	/// <summary>
-	/// staminaAwardPerAdView (default 1) times the max ammo, rounded, plus the skill bonus.
-	/// </summary>
 	int ammoReward {
 		get {
 			int reward = Mathf.RoundToInt(GameConstants.Instance.GetFloat("staminaAwardPerAdView", 1) * FightDataManager.Instance.maxStamina);

@@ -15,27 +15,19 @@ public class ApiRequest
 
 	public Action<ApiResponse> callback;
 
-	private string endpoint;
-	private Dictionary<string, string> fields = new Dictionary<string, string>();
+	public readonly string Endpoint;
+	public readonly Dictionary<string, string> Fields = new Dictionary<string, string>();
 
 	public ApiRequest(string endpoint) {
-		this.endpoint = endpoint;
+		Endpoint = endpoint;
 	}
 
 	public void AddField(string name, string value) {
-		fields[name] = value;
-	}
-
-	public string Endpoint {
-		get { return endpoint; }
-	}
-
-	public Dictionary<string, string> Fields {
-		get { return fields; }
+		Fields[name] = value;
 	}
 
 	public void Send() {
-		if (Verbose) Debug.Log("ApiRequest " + endpoint + " (" + string.Join(", ", fields.Keys) + ")");
+		if (Verbose) Debug.Log("ApiRequest " + Endpoint + " (" + string.Join(", ", Fields.Keys) + ")");
 		bool failed = FailNextSendForTests;
 		FailNextSendForTests = false;
 		if (!failed) {

@@ -11,8 +11,7 @@ public class OneSignal
 	public static bool Verbose = true;
 
 	/// <summary>
-	/// No notification ever arrives, so the delegate is not kept. autoRegister only asks iOS for
-	/// permission; on Android the device is registered either way.
+	/// No notification ever arrives, so the delegate is not kept.
 	/// </summary>
 	public static void Init(string appId, string googleProjectNumber, NotificationReceived inNotificationDelegate, bool autoRegister) {
 		if (Verbose) Debug.Log("OneSignal.Init " + appId);

@@ -35,7 +35,6 @@ namespace MonsterLove.StateMachine
 					}
 				}
 			}
-			currentState = null;
 
 			StateMachineRunner runner = GetComponent<StateMachineRunner>();
 			if (runner == null) {

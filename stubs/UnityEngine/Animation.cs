@@ -2,8 +2,7 @@
 // the start (as with playAutomatically) and after each Play, until Stop.
 namespace UnityEngine {
 	public enum PlayMode {
-		StopSameLayer = 0,
-		StopAll = 4
+		StopAll
 	}
 
 	public class Animation : Behaviour {
@@ -11,13 +10,12 @@ namespace UnityEngine {
 
 		public bool isPlaying { get { return playing != null; } }
 
-		public bool Play(string animation) {
-			return Play(animation, PlayMode.StopSameLayer);
+		public void Play(string animation) {
+			playing = animation;
 		}
 
-		public bool Play(string animation, PlayMode mode) {
+		public void Play(string animation, PlayMode mode) {
 			playing = animation;
-			return true;
 		}
 
 		public void Stop(string animation) {

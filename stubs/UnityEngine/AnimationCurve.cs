@@ -9,36 +9,13 @@ namespace UnityEngine {
 		public float value;
 		public float inTangent;
 		public float outTangent;
-
-		public Keyframe(float time, float value) : this(time, value, 0f, 0f) {
-		}
-
-		public Keyframe(float time, float value, float inTangent, float outTangent) {
-			this.time = time;
-			this.value = value;
-			this.inTangent = inTangent;
-			this.outTangent = outTangent;
-		}
 	}
 
 	[Serializable]
 	public class AnimationCurve {
-		List<Keyframe> _keys = new List<Keyframe>();
+		readonly List<Keyframe> _keys = new List<Keyframe>();
 
-		public AnimationCurve() {
-		}
-
-		public AnimationCurve(params Keyframe[] keys) {
-			this.keys = keys;
-		}
-
-		public Keyframe[] keys {
-			get { return _keys.ToArray(); }
-			set {
-				_keys = new List<Keyframe>(value);
-				_keys.Sort((a, b) => a.time.CompareTo(b.time));
-			}
-		}
+		public Keyframe[] keys { get { return _keys.ToArray(); } }
 
 		public int length { get { return _keys.Count; } }
 

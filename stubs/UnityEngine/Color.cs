@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine {
 	[Serializable]
-	public struct Color : IEquatable<Color> {
+	public struct Color {
 		public float r;
 		public float g;
 		public float b;
@@ -23,8 +23,6 @@ namespace UnityEngine {
 		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
 		public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
-		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-		public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
 		public static Color Lerp(Color a, Color b, float t) {
 			t = Mathf.Clamp01(t);
@@ -35,9 +33,7 @@ namespace UnityEngine {
 		public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
 		public static bool operator !=(Color a, Color b) { return !(a == b); }
 
-		public bool Equals(Color other) { return this == other; }
-		public override bool Equals(object other) { return other is Color && Equals((Color)other); }
-		public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
-		public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
+		public override bool Equals(object other) { return other is Color c && this == c; }
+		public override int GetHashCode() { return (r, g, b, a).GetHashCode(); }
 	}
 }

@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine (UnityEngine.Component): a part of a GameObject, forwarding lookups to it.
-using System;
-
 namespace UnityEngine {
 	public class Component : Object {
 		internal GameObject owner;
@@ -23,6 +21,6 @@ namespace UnityEngine {
 
 		public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
 
-		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
+		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, null, options); }
 	}
 }

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-	public sealed class Coroutine : YieldInstruction {
+	public sealed class Coroutine {
 		internal readonly MonoBehaviour owner;
 		internal bool done;
 		readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();

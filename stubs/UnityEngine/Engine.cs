@@ -7,21 +7,20 @@ using System.Reflection;
 namespace UnityEngine {
 	public static class Engine {
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-		internal static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
+		static readonly List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static int assetDepth, suspend;
-		internal static bool inFrame, paused;
+		internal static bool inFrame;
+		static bool paused;
 		internal static string pendingScene;
 
 		public static bool QuitRequested { get; internal set; }
 
 		/// <summary>What the game's scene and prefabs hold beside a script, as no scene or prefab is written: set by the start, run when the script is added, before its Awake.</summary>
 		public static readonly Dictionary<Type, Action<Component>> PrefabContent = new Dictionary<Type, Action<Component>>();
-
-		public static int FrameCount { get { return Time.frameCount; } }
 
 		public static void RunFrame() {
 			// A paused (background) app gets no frames; only the wall clock runs on.
@@ -169,11 +168,11 @@ namespace UnityEngine {
 				RefreshTree(child.gameObject);
 		}
 
-		internal static MethodInfo FindMethod(Type type, string name) {
+		static MethodInfo FindMethod(Type type, string name) {
 			MethodInfo found;
 			if (methods.TryGetValue((type, name), out found))
 				return found;
-			for (var t = type; found == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
+			for (var t = type; found == null && t != typeof(MonoBehaviour); t = t.BaseType)
 				foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					if (m.Name == name && m.GetParameters().Length <= 1 && !m.IsGenericMethodDefinition) {
 						found = m;
@@ -183,20 +182,16 @@ namespace UnityEngine {
 			return found;
 		}
 
-		internal static object Invoke(object target, MethodInfo m, object value) {
-			var ps = m.GetParameters();
-			object[] args = null;
-			if (ps.Length == 1)
-				args = new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
-			return m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, args, null);
-		}
-
 		internal static bool Send(MonoBehaviour b, string message, object value) {
 			var m = FindMethod(b.GetType(), message);
 			if (m == null)
 				return false;
+			var ps = m.GetParameters();
+			object[] args = null;
+			if (ps.Length == 1)
+				args = new[] { value ?? (ps[0].ParameterType.IsValueType ? Activator.CreateInstance(ps[0].ParameterType) : null) };
 			try {
-				var result = Invoke(b, m, value);
+				var result = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, args, null);
 				if (result is IEnumerator routine && !b.destroyed)
 					b.StartCoroutine(routine);
 			} catch (Exception e) {
@@ -272,19 +267,13 @@ namespace UnityEngine {
 			c.destroyed = true;
 		}
 
-		internal static IEnumerable<Object> FindAll(Type type) {
+		internal static IEnumerable<T> FindAll<T>() {
 			for (int i = 0; i < objects.Count; i++) {
 				var go = objects[i];
-				if (!go.InScene)
-					continue;
-				if (type.IsInstanceOfType(go)) {
-					if (go.activeInHierarchy)
-						yield return go;
-				} else {
+				if (go.InScene && go.activeInHierarchy)
 					foreach (var c in go.components)
-						if (type.IsInstanceOfType(c) && !c.destroyed && go.activeInHierarchy)
-							yield return c;
-				}
+						if (c is T found && !c.destroyed)
+							yield return found;
 			}
 		}
 	}

@@ -12,9 +12,6 @@ namespace UnityEngine {
 
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") {
-		}
-
 		public GameObject(string name) {
 			this.name = name;
 			asset = Engine.assetDepth > 0;
@@ -56,9 +53,8 @@ namespace UnityEngine {
 			Component c;
 			try {
 				foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-					foreach (var required in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-						if (required != null && !components.Exists(required.IsInstanceOfType))
-							AddComponent(required, depth);
+					if (!components.Exists(r.type.IsInstanceOfType))
+						AddComponent(r.type, depth);
 				c = (Component)Activator.CreateInstance(type, true);
 				Attach(c);
 				SerializedFields.Fill(c, depth);
@@ -87,8 +83,6 @@ namespace UnityEngine {
 					found.Add(t);
 			return found.ToArray();
 		}
-
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 
 		public T GetComponentInChildren<T>(bool includeInactive) {
 			var all = GetComponentsInChildren<T>(includeInactive);
@@ -126,8 +120,6 @@ namespace UnityEngine {
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			bool received = false;

@@ -7,17 +7,10 @@ using System.Text.Json.Serialization.Metadata;
 
 namespace UnityEngine {
 	public static class JsonUtility {
-		static readonly JsonSerializerOptions compact = Options(false), pretty = Options(true);
-
-		static JsonSerializerOptions Options(bool indented) {
-			var resolver = new DefaultJsonTypeInfoResolver();
-			resolver.Modifiers.Add(SerializedFieldsOnly);
-			return new JsonSerializerOptions {
-				TypeInfoResolver = resolver,
-				WriteIndented = indented,
-				NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
-			};
-		}
+		static readonly JsonSerializerOptions options = new JsonSerializerOptions {
+			TypeInfoResolver = new DefaultJsonTypeInfoResolver { Modifiers = { SerializedFieldsOnly } },
+			NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
+		};
 
 		static void SerializedFieldsOnly(JsonTypeInfo info) {
 			if (info.Kind != JsonTypeInfoKind.Object)
@@ -36,12 +29,8 @@ namespace UnityEngine {
 					}
 		}
 
-		public static string ToJson(object obj) { return ToJson(obj, false); }
+		public static string ToJson(object obj) { return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), options); }
 
-		public static string ToJson(object obj, bool prettyPrint) {
-			return obj == null ? "" : JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? pretty : compact);
-		}
-
-		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, compact); }
+		public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
 	}
 }

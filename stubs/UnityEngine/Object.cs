@@ -1,23 +1,16 @@
-// Stand-in for the Unity engine (UnityEngine.Object): names, instance ids, Unity's "destroyed == null" rule, Destroy, Instantiate, Find.
-using System;
+// Stand-in for the Unity engine (UnityEngine.Object): names, Unity's "destroyed == null" rule, Destroy, Instantiate, Find.
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class Object {
-		static int lastId;
-		readonly int id = ++lastId;
 		string objectName;
 		internal bool destroyed, dying;
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return id; }
-
-		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-
 		public override bool Equals(object other) { return other is Object ? this == (Object)other : other == null && destroyed; }
 
-		public override int GetHashCode() { return id; }
+		public override int GetHashCode() { return base.GetHashCode(); }
 
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
 
@@ -53,16 +46,11 @@ namespace UnityEngine {
 		}
 
 		public static T FindObjectOfType<T>() where T : Object {
-			foreach (var o in Engine.FindAll(typeof(T)))
-				return (T)o;
+			foreach (var o in Engine.FindAll<T>())
+				return o;
 			return null;
 		}
 
-		public static T[] FindObjectsOfType<T>() where T : Object {
-			var found = new List<T>();
-			foreach (var o in Engine.FindAll(typeof(T)))
-				found.Add((T)o);
-			return found.ToArray();
-		}
+		public static T[] FindObjectsOfType<T>() where T : Object { return new List<T>(Engine.FindAll<T>()).ToArray(); }
 	}
 }

@@ -15,7 +15,8 @@ namespace UnityEngine {
 
 		public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force) {
 			if (!isKinematic) {
-				velocity += force * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
+				float k = mode == ForceMode2D.Impulse ? 1f : Time.deltaTime;
+				velocity = new Vector2(velocity.x + force.x * k, velocity.y + force.y * k);
 			}
 		}
 
@@ -42,7 +43,8 @@ namespace UnityEngine {
 		public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction) {
 			var hits = new List<RaycastHit2D>();
 			foreach (var c in Object.FindObjectsOfType<Collider2D>()) {
-				float d = Vector2.Distance(origin, c.transform.position);
+				Vector3 p = c.transform.position;
+				float d = Mathf.Sqrt((p.x - origin.x) * (p.x - origin.x) + (p.y - origin.y) * (p.y - origin.y));
 				if (c.enabled && d <= radius) {
 					hits.Add(new RaycastHit2D { distance = d, collider = c });
 				}

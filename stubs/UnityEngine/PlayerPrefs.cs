@@ -7,7 +7,6 @@ namespace UnityEngine {
 	public static class PlayerPrefs {
 		class Store {
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -25,14 +24,9 @@ namespace UnityEngine {
 			}
 		}
 
-		public static int GetInt(string key, int defaultValue = 0) {
+		public static int GetInt(string key, int defaultValue) {
 			int value;
 			return Current.ints.TryGetValue(key, out value) ? value : defaultValue;
-		}
-
-		public static float GetFloat(string key, float defaultValue = 0f) {
-			float value;
-			return Current.floats.TryGetValue(key, out value) ? value : defaultValue;
 		}
 
 		public static string GetString(string key, string defaultValue = "") {
@@ -45,11 +39,6 @@ namespace UnityEngine {
 			Current.ints[key] = value;
 		}
 
-		public static void SetFloat(string key, float value) {
-			DeleteKey(key);
-			Current.floats[key] = value;
-		}
-
 		public static void SetString(string key, string value) {
 			DeleteKey(key);
 			Current.strings[key] = value;
@@ -57,26 +46,24 @@ namespace UnityEngine {
 
 		public static bool HasKey(string key) {
 			var s = Current;
-			return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
+			return s.ints.ContainsKey(key) || s.strings.ContainsKey(key);
 		}
 
-		public static void DeleteKey(string key) {
+		static void DeleteKey(string key) {
 			var s = Current;
 			s.ints.Remove(key);
-			s.floats.Remove(key);
 			s.strings.Remove(key);
 		}
 
 		public static void DeleteAll() {
 			var s = Current;
 			s.ints.Clear();
-			s.floats.Clear();
 			s.strings.Clear();
 		}
 
 		public static void Save() {
 			if (store != null)
-				File.WriteAllText(loadedFrom, JsonSerializer.Serialize(Current));
+				File.WriteAllText(loadedFrom, JsonSerializer.Serialize(store));
 		}
 
 		internal static void Clear() {

@@ -25,12 +25,8 @@ namespace UnityEngine {
 			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
 		}
 
-		public static Quaternion Euler(float x, float y, float z) {
-			return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		}
-
 		public static Quaternion Euler(Vector3 euler) {
-			return Euler(euler.x, euler.y, euler.z);
+			return AngleAxis(euler.y, Vector3.up) * AngleAxis(euler.x, Vector3.right) * AngleAxis(euler.z, Vector3.forward);
 		}
 
 		public Vector3 eulerAngles {
@@ -48,9 +44,6 @@ namespace UnityEngine {
 				}
 				return new Vector3(Mathf.Repeat(ex * Mathf.Rad2Deg, 360f), Mathf.Repeat(ey * Mathf.Rad2Deg, 360f), Mathf.Repeat(ez * Mathf.Rad2Deg, 360f));
 			}
-			set {
-				this = Euler(value);
-			}
 		}
 
 		public static Quaternion operator *(Quaternion a, Quaternion b) {
@@ -60,13 +53,5 @@ namespace UnityEngine {
 				a.w * b.z + a.z * b.w + a.x * b.y - a.y * b.x,
 				a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
 		}
-
-		public static Vector3 operator *(Quaternion q, Vector3 v) {
-			Vector3 u = new Vector3(q.x, q.y, q.z);
-			Vector3 t = 2f * Vector3.Cross(u, v);
-			return v + q.w * t + Vector3.Cross(u, t);
-		}
-
-		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
 	}
 }

@@ -16,17 +16,8 @@ namespace UnityEngine {
 			this.height = height;
 		}
 
-		public float xMin { get { return Math.Min(x, x + width); } }
-		public float yMin { get { return Math.Min(y, y + height); } }
-		public float xMax { get { return Math.Max(x, x + width); } }
-		public float yMax { get { return Math.Max(y, y + height); } }
-
 		public bool Contains(Vector2 point) {
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public override string ToString() {
-			return string.Format("(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+			return point.x >= Math.Min(x, x + width) && point.x < Math.Max(x, x + width) && point.y >= Math.Min(y, y + height) && point.y < Math.Max(y, y + height);
 		}
 	}
 }

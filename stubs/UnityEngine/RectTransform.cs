@@ -6,9 +6,6 @@ namespace UnityEngine {
 		public Vector2 sizeDelta = new Vector2(100f, 100f);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 
-		internal RectTransform() {
-		}
-
 		public Vector2 anchoredPosition {
 			get { return new Vector2(localPosition.x, localPosition.y); }
 			set { localPosition = new Vector3(value.x, value.y, localPosition.z); }

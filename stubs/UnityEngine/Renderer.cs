@@ -3,7 +3,7 @@ namespace UnityEngine {
 	public class Renderer : Component {
 		public bool enabled = true;
 		public int sortingOrder;
-		public string sortingLayerName = "Default";
+		public string sortingLayerName;
 	}
 
 	public class SpriteRenderer : Renderer {

@@ -15,17 +15,21 @@ namespace UnityEngine {
 		}
 
 		internal static bool IsSerializableClass(Type t) {
-			return t == typeof(AnimationCurve) || t.IsClass && !t.IsAbstract && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false)
+			return t.IsClass && !t.IsAbstract && !t.IsGenericType && t.IsDefined(typeof(SerializableAttribute), false)
 				&& !typeof(Delegate).IsAssignableFrom(t) && !typeof(Object).IsAssignableFrom(t) && t.Assembly != typeof(object).Assembly;
 		}
 
 		internal static bool IsSerializableType(Type t) {
 			if (t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t))
 				return true;
-			var element = t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
+			var element = ElementType(t);
 			if (element != null)
 				return !element.IsArray && !typeof(IList).IsAssignableFrom(element) && IsSerializableType(element);
 			return IsSerializableClass(t);
+		}
+
+		static Type ElementType(Type t) {
+			return t.IsArray ? t.GetElementType() : t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>) ? t.GetGenericArguments()[0] : null;
 		}
 
 		internal static void Fill(Component c, int depth) {
@@ -34,7 +38,7 @@ namespace UnityEngine {
 		}
 
 		static void FillFields(object target, Component owner, int depth, int nesting) {
-			for (var t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) {
+			for (var t = target.GetType(); t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType) {
 				if (t.Namespace != null && t.Namespace.StartsWith("UnityEngine"))
 					continue;
 				foreach (var f in t.GetFields(Declared))
@@ -54,20 +58,16 @@ namespace UnityEngine {
 		static object Blank(Type type, string name, Component owner, int depth, int nesting) {
 			if (type == typeof(string))
 				return "";
-			if (type.IsArray) {
-				var element = type.GetElementType();
+			var element = ElementType(type);
+			if (element != null) {
 				var one = IsReference(element) ? Blank(element, name, owner, depth, nesting) : null;
-				var array = Array.CreateInstance(element, one == null ? 0 : 1);
-				if (one != null)
-					array.SetValue(one, 0);
-				return array;
-			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) {
-				var list = (IList)Activator.CreateInstance(type);
-				var element = type.GetGenericArguments()[0];
-				var one = IsReference(element) ? Blank(element, name, owner, depth, nesting) : null;
-				if (one != null)
-					list.Add(one);
+				var list = type.IsArray ? Array.CreateInstance(element, one == null ? 0 : 1) : (IList)Activator.CreateInstance(type);
+				if (one != null) {
+					if (type.IsArray)
+						list[0] = one;
+					else
+						list.Add(one);
+				}
 				return list;
 			}
 			if (type == typeof(Sprite))

@@ -10,9 +10,6 @@ namespace UnityEngine {
 		Quaternion localRot = Quaternion.identity;
 		Vector3 localScl = Vector3.one;
 
-		internal Transform() {
-		}
-
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
 
 		public Vector3 position {
@@ -42,7 +39,7 @@ namespace UnityEngine {
 
 		public Vector3 InverseTransformPoint(Vector3 point) { return point - position; }
 
-		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+		public Transform parent { get { return parentTransform; } }
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
 

@@ -108,9 +108,6 @@ namespace Core.Model
 		#region income
 		List<BusinessUpgrade> purchasedUpgrades {
 			get {
-				if(PurchasedUpgradeManager.Instance == null) {
-					return new List<BusinessUpgrade>();
-				}
 				return PurchasedUpgradeManager.Instance.GetPurchasedUpgradesForBusiness(id);
 			}
 		}
@@ -154,16 +151,12 @@ namespace Core.Model
 					result *= speedMultiplier;
 				}
 
-				if(GameCycleManager.Instance != null) {
-					result *= GameCycleManager.Instance.ProfitMultiplier;
-				}
+				result *= GameCycleManager.Instance.ProfitMultiplier;
 				result *= 1 + SkillFactory.BySkillType(SkillTypes.IncomeMultiplier).CurrentValueIncrease;
 				if(GameDataQuery.Data.NumIncomeMultipliersPurchased > 0) {
 					result *= 2;
 				}
-				if(PowerUpManager.Instance != null) {
-					result *= PowerUpManager.Instance.CurrentProfitBoostMultiplier;
-				}
+				result *= PowerUpManager.Instance.CurrentProfitBoostMultiplier;
 				return result;
 			}
 		}

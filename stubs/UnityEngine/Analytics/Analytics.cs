@@ -2,19 +2,13 @@
 using System.Collections.Generic;
 
 namespace UnityEngine.Analytics {
-	public enum AnalyticsResult {
-		Ok = 0
-	}
-
 	public static class Analytics {
-		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
+		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) {
 			Debug.Log("Analytics.CustomEvent " + customEventName + " (" + eventData.Count + " fields)");
-			return AnalyticsResult.Ok;
 		}
 
-		public static AnalyticsResult Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature) {
+		public static void Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature) {
 			Debug.Log("Analytics.Transaction " + productId + " " + amount + " " + currency);
-			return AnalyticsResult.Ok;
 		}
 	}
 }

@@ -1,10 +1,7 @@
-// Stand-in for the Unity engine (UnityEngine.EventSystems): UIBehaviour, pointer event data and the handler interfaces.
+// Stand-in for the Unity engine (UnityEngine.EventSystems): pointer event data and the handler interfaces.
 // Nothing raycasts: the start (or a test) builds a PointerEventData and calls the handler.
 namespace UnityEngine.EventSystems {
-	public abstract class UIBehaviour : MonoBehaviour {
-	}
-
-	public class EventSystem : UIBehaviour {
+	public class EventSystem : MonoBehaviour {
 		public static EventSystem current;
 	}
 
@@ -22,10 +19,9 @@ namespace UnityEngine.EventSystems {
 		}
 	}
 
-	public interface IEventSystemHandler { }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-	public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
+	public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
+	public interface IPointerClickHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IPointerEnterHandler { void OnPointerEnter(PointerEventData eventData); }
+	public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
 }

@@ -1,17 +1,13 @@
 // Stand-in for the Unity engine (UnityEngine.UI.CanvasScaler): keeps the scaling settings; the canvas scale stays 1.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI {
-	public class CanvasScaler : UIBehaviour {
+	public class CanvasScaler : MonoBehaviour {
 		public enum ScreenMatchMode {
-			MatchWidthOrHeight = 0,
-			Expand = 1,
-			Shrink = 2
+			MatchWidthOrHeight
 		}
 
 		public ScreenMatchMode screenMatchMode;
-		public Vector2 referenceResolution = new Vector2(800f, 600f);
-		public float referencePixelsPerUnit = 100f;
+		public Vector2 referenceResolution;
+		public float referencePixelsPerUnit;
 		public float matchWidthOrHeight;
 	}
 }

@@ -1,31 +1,22 @@
-// Stand-in for the Unity engine (UnityEngine.UI Graphic, MaskableGraphic, Text, Image; UnityEngine.TextAnchor): keep what is shown, draw nothing.
-using UnityEngine.EventSystems;
-
+// Stand-in for the Unity engine (UnityEngine.UI Graphic, Text, Image; UnityEngine.TextAnchor): keep what is shown, draw nothing.
 namespace UnityEngine {
 	public enum TextAnchor {
-		UpperLeft, UpperCenter, UpperRight,
-		MiddleLeft, MiddleCenter, MiddleRight,
-		LowerLeft, LowerCenter, LowerRight
+		MiddleLeft, MiddleRight
 	}
 }
 
 namespace UnityEngine.UI {
-	public abstract class Graphic : UIBehaviour {
+	public abstract class Graphic : MonoBehaviour {
 		public Color color = Color.white;
-
-		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 
-	public abstract class MaskableGraphic : Graphic {
-	}
-
-	public class Text : MaskableGraphic {
+	public class Text : Graphic {
 		public string text = "";
-		public int fontSize = 14;
-		public TextAnchor alignment = TextAnchor.UpperLeft;
+		public int fontSize;
+		public TextAnchor alignment;
 	}
 
-	public class Image : MaskableGraphic {
+	public class Image : Graphic {
 		public Sprite sprite;
 		public float fillAmount = 1f;
 	}

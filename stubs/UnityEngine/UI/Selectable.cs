@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine.UI Selectable, Button): keep whether they are interactable.
-using UnityEngine.EventSystems;
-
 namespace UnityEngine.UI {
-	public class Selectable : UIBehaviour {
+	public class Selectable : MonoBehaviour {
 		public bool interactable = true;
 	}
 
