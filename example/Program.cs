@@ -72,7 +72,36 @@ public static class Program {
 		content[typeof(BossSpeechBubble)] = c => Add(c.gameObject, "Text", typeof(Text));
 		content[typeof(AchievementsDialog)] = c => Add(c.gameObject, "AchievementsList", typeof(AchievementsList));
 		content[typeof(AchievementListItemUI)] = c => ((AchievementListItemUI)c).collectButton.gameObject.AddComponent<Image>();
-		content[typeof(AchievementsButton)] = c => ((AchievementsButton)c).badgeLabel.transform.SetParent(((AchievementsButton)c).badgeRoot.transform, false);
+		content[typeof(AchievementsButton)] = c => Hold(((AchievementsButton)c).badgeRoot, ((AchievementsButton)c).badgeLabel);
+		content[typeof(AmmoHUD)] = c => Hold(((AmmoHUD)c).moreInRoot, ((AmmoHUD)c).moreInLabel);
+		content[typeof(ItemInfoTooltip)] = c => {
+			var tooltip = (ItemInfoTooltip)c;
+			tooltip.purchaseButton.AddComponent<Button>();
+			Hold(tooltip.purchaseButton, tooltip.gemCostLabel);
+			Hold(tooltip.modInfoRoot, tooltip.modInfoLabel);
+		};
+		content[typeof(BusinessListItem)] = c => {
+			var row = (BusinessListItem)c;
+			State(row.actionButtonToggle, "Buy", row.buyButton);
+			State(row.actionButtonToggle, "Upgrade", row.upgradeButton);
+		};
+		content[typeof(WatchAdForGemsDialog)] = c => {
+			var dialog = (WatchAdForGemsDialog)c;
+			// Format texts: Show puts the gems in.
+			dialog.titleLabel.text = "{0} free gems";
+			dialog.promptDescriptionLabel.text = "Watch a video to get {0} gems";
+			AdStates(dialog.toggle, dialog.promptDescriptionLabel);
+		};
+		content[typeof(WatchAdForAmmoDialog)] = c => AdStates(((WatchAdForAmmoDialog)c).toggle, ((WatchAdForAmmoDialog)c).ammoRewardLabel);
+		content[typeof(WatchAdForCashDialog)] = c => AdStates(((WatchAdForCashDialog)c).toggle, ((WatchAdForCashDialog)c).cashRewardLabel);
+		content[typeof(WatchAdFor2xIdleDialog)] = c => {
+			var dialog = (WatchAdFor2xIdleDialog)c;
+			AdStates(dialog.toggle, dialog.idleIncomeLabel, dialog.ammoIncomeLabel, dialog.timeAwayLabel);
+		};
+		content[typeof(IAPOverlayDialog)] = c => {
+			State(((IAPOverlayDialog)c).toggle, "Loading", "Purchasing...");
+			State(((IAPOverlayDialog)c).toggle, "Error", "The purchase did not go through");
+		};
 		content[typeof(Bullet)] = c => ((Bullet)c).speed = 3000f;
 		content[typeof(BossManager)] = c => {
 			var bosses = (BossManager)c;
@@ -107,16 +136,19 @@ public static class Program {
 		content[typeof(DialogScreenBlock)] = c => c.gameObject.AddComponent<CanvasGroup>();
 		content[typeof(ForceUpgradeDialog)] = c => Add(c.gameObject, "UpgradeButton", typeof(Button), typeof(ButtonShine));
 		content[typeof(Safe)] = c => c.gameObject.AddComponent<UIImageAnimation>();
-		content[typeof(SkillPointsButton)] = c => c.gameObject.AddComponent<HittableUI>();
+		content[typeof(SkillPointsButton)] = c => {
+			c.gameObject.AddComponent<HittableUI>();
+			Hold(((SkillPointsButton)c).badge, ((SkillPointsButton)c).badgeLabel);
+		};
 		// The skills are listed in the skill points dialog (a skill's upgrade refreshes the dialog it is in).
 		content[typeof(SkillPointsDialog)] = c => Add(c.gameObject, "SkillsList", typeof(SkillsList));
 		content[typeof(HenchmanWalkController)] = c => c.gameObject.AddComponent<HenchmanCharacter>();
 		content[typeof(StoreNavButton)] = c => c.gameObject.AddComponent<HittableUI>();
 		content[typeof(PurchaseListItem)] = c => {
 			var row = (PurchaseListItem)c;
-			foreach (var part in new Component[] { row.saleTextLayout, row.originalRewardLabel, row.saleRewardLabel }) {
-				part.transform.SetParent(row.saleOverlay.transform, false);
-			}
+			Hold(row.saleOverlay, row.saleTextLayout, row.originalRewardLabel, row.saleRewardLabel);
+			State(row.buttonToggle, "GemsButton", row.gemsBuyLabel);
+			State(row.buttonToggle, "IAPButton", row.buyLabel);
 		};
 		content[typeof(CityBuilding)] = c => {
 			c.gameObject.AddComponent<Animation>();
@@ -155,6 +187,31 @@ public static class Program {
 			dialogs.NextPurchaseSaleInfo = Wire(dialogs.NextPurchaseSaleInfo, DialogPrefab<NextPurchaseSaleInfo>());
 			dialogs.SkillPointsDialog = Wire(dialogs.SkillPointsDialog, DialogPrefab<SkillPointsDialog>());
 		};
+	}
+
+	/// <summary>Moves the parts into the object that shows and hides them.</summary>
+	static GameObject Hold(GameObject root, params Component[] parts) {
+		foreach (var part in parts) {
+			part.transform.SetParent(root.transform, false);
+		}
+		return root;
+	}
+
+	/// <summary>A content toggle's state: the child of that name, holding the parts it shows.</summary>
+	static GameObject State(UIContentToggle toggle, string name, params Component[] parts) {
+		return Hold(Add(toggle.gameObject, name), parts);
+	}
+
+	/// <summary>A state that holds none of the script's parts shows a plain message.</summary>
+	static void State(UIContentToggle toggle, string name, string message) {
+		State(toggle, name).AddComponent<Text>().text = message;
+	}
+
+	/// <summary>A rewarded-video offer's states: the prompt with its labels and watch button, the video loading, no video.</summary>
+	static void AdStates(UIContentToggle toggle, params Component[] promptLabels) {
+		Add(State(toggle, "Prompt", promptLabels), "WatchAdButton", typeof(Button)).GetComponentInChildren<Text>(true).text = "Watch";
+		State(toggle, "Loading", "Loading the video...");
+		State(toggle, "VideoNotFound", "No video to watch right now");
 	}
 
 	/// <summary>Puts the scene's own object where the loader had made a placeholder.</summary>

@@ -22,6 +22,7 @@ public class BusinessTests : GameTest {
 		Assert.Equal(75, Data.CashBalance, 6);
 		Assert.True(lemonade.data.isPurchased);
 		Assert.Equal(1, lemonade.upgradeLevel);
+		Assert.False(UnityEngine.Object.FindObjectsOfType<BusinessListItem>().Single(i => i.businessId == "business1").buyButton.gameObject.activeInHierarchy);
 		Assert.Single(Floors("business1"));
 		Assert.NotNull(Building("business1").baseRectT);
 		Assert.Equal(300f, Building("business1").GetComponent<RectTransform>().rect.height);

@@ -51,7 +51,7 @@ public class FightTests : GameTest {
 		Data.FightSaveData.DecrementStamina(30);
 		Wait(1);
 		Assert.Contains("AmmoHUD/balanceLabel: 30", Screen());
-		Assert.Contains("AmmoHUD/moreInLabel: 45s", Screen());
+		Assert.Contains("AmmoHUD/moreInRoot/moreInLabel: 45s", Screen());
 
 		Wait(44.5f);
 		Assert.Equal(36, Data.FightSaveData.StaminaBalance);
@@ -63,6 +63,8 @@ public class FightTests : GameTest {
 		Assert.Equal(22, FightDataManager.Instance.rechargeInterval);
 		Wait(23);
 		Assert.Equal(42, Data.FightSaveData.StaminaBalance);
+		Wait(3 * 22);
+		Assert.DoesNotContain("moreInLabel", Screen());
 	}
 
 	[Fact]

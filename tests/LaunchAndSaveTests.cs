@@ -120,7 +120,7 @@ public class LaunchAndSaveTests : GameTest {
 		Wait(2);
 
 		double idleIncome = IdleIncomeManager.Instance.IdleIncomeThisSessionStart;
-		Assert.Contains("WatchAdFor2xIdle/idleIncomeLabel: $" + NumberFormat.LetterSuffix(idleIncome, 2).Trim(), Screen());
+		Assert.Contains("WatchAdFor2xIdle/toggle/Prompt/idleIncomeLabel: $" + NumberFormat.LetterSuffix(idleIncome, 2).Trim(), Screen());
 		Assert.DoesNotContain("IdleIncomeUI/incomeValueLabel", Screen());
 	}
 

@@ -20,7 +20,7 @@ public class StoreTests : GameTest {
 		Assert.Equal(offers.Concat(rewardsAndPacks), Rows());
 		var screen = Screen();
 		Assert.Contains("PurchaseListItemPrefab(Clone)/titleLabel: 1 hour of profit", screen);
-		Assert.Contains("PurchaseListItemPrefab(Clone)/gemsBuyLabel: 10", screen);
+		Assert.Contains("PurchaseListItemPrefab(Clone)/buttonToggle/GemsButton/gemsBuyLabel: 10", screen);
 		Assert.Contains("PurchaseListItemPrefab(Clone)/titleLabel: Pile of Gems", screen);
 
 		FinishTutorial();
@@ -131,6 +131,7 @@ public class StoreTests : GameTest {
 		Data.CycleNumber = 1;
 		Assert.True(WatchAdForGemsDialog.IsAvailable);
 		WatchAdForGemsDialog.Show();
+		Assert.Contains("promptDescriptionLabel: Watch a video to get 5 gems", Screen());
 		Watch("WatchAdForGems");
 		Assert.Equal(GameConstants.Instance.GetInt("gemRewardPerAdView", 5), Data.FreeGemsBalance);
 		Assert.False(WatchAdForGemsDialog.IsAvailable);

@@ -28,6 +28,8 @@ public class WeaponSkillPowerUpTests : GameTest {
 		Assert.False(row.isCrafting);
 		Assert.Contains("WeaponCollectMessage(Clone)/label: + " + NumberFormat.LetterSuffix(Strength - before, 2), Screen());
 		Assert.Contains("craftedItemUi/qtyOwnedLabel: x1", Screen());
+		Send("InventoryCraftedItem", "InactiveOnClick");
+		Assert.Contains("modInfoLabel: All Weapon Strength +5%", Screen());
 	}
 
 	[Fact]
@@ -68,7 +70,7 @@ public class WeaponSkillPowerUpTests : GameTest {
 
 		Send("ItemListItem", "OnClick");
 		Assert.Contains("ItemInfo/itemName: Pistol Barrel", Screen());
-		Assert.Contains("ItemInfo/gemCostLabel: 5", Screen());
+		Assert.Contains("ItemInfo/purchaseButton/gemCostLabel: 5", Screen());
 		Send("ItemInfoTooltip", "OnBuyClicked");
 
 		Assert.Equal(2, Data.GemsBalance);
@@ -84,6 +86,7 @@ public class WeaponSkillPowerUpTests : GameTest {
 	[Fact]
 	public void SpendingSkillPointsRaisesASkillAndItsEffectOrIsRefusedWithoutPoints() {
 		Data.SkillsData.SkillPointBalance = 2;
+		Wait(0.5f);
 		double tapRevenue = BusinessFactory.TapBusiness.revenue;
 		Send("SkillPointsButton", "OnButtonClick");
 		var income = Object.FindObjectsOfType<SkillListItem>().Single(i => i.skillType == SkillTypes.IncomeMultiplier);
@@ -95,6 +98,7 @@ public class WeaponSkillPowerUpTests : GameTest {
 		Assert.Equal(0, Data.SkillsData.SkillPointBalance);
 		Assert.Equal(tapRevenue * 1.1, BusinessFactory.TapBusiness.revenue, 6);
 		Assert.Contains("levelLabel: Level 2", Screen());
+		Assert.DoesNotContain("SkillPointsButton/", Screen());
 
 		income.OnUpgradeClicked();
 		Engine.RunFrame();
