@@ -21,7 +21,23 @@ public class RemoteGameConfigManager {
 		}
 	}
 
-	public event System.Action RemoteConfigLoaded;
+	System.Action remoteConfigLoaded;
+
+	/// <summary>
+	/// A handler added while the config in force is one kept from the server is also called at once,
+	/// as the server may have answered before it was added.
+	/// </summary>
+	public event System.Action RemoteConfigLoaded {
+		add {
+			remoteConfigLoaded += value;
+			if (Persistence.HasKey(ResourceDataManager.RemoteConfigKey)) {
+				value();
+			}
+		}
+		remove {
+			remoteConfigLoaded -= value;
+		}
+	}
 
 	void RequestConfig()
 	{
@@ -54,8 +70,8 @@ public class RemoteGameConfigManager {
 
 		if (Verbose) Debug.Log("Remote game config loaded: " + GameConfigFactory.VersionLoaded);
 
-		if (RemoteConfigLoaded != null) {
-			RemoteConfigLoaded();
+		if (remoteConfigLoaded != null) {
+			remoteConfigLoaded();
 		}
 
 		return true;

@@ -155,6 +155,10 @@ public class LaunchAndSaveTests : GameTest {
 		});
 		Assert.Contains("OpenURL: " + GameConstants.Instance.androidStoreUrl, log);
 		Assert.DoesNotContain("Error:", log);
+
+		Program.Quit();
+		Launch();
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<ForceUpgradeDialog>());
 	}
 
 	/// <summary>What the game logs (standard output and error) while it plays.</summary>
