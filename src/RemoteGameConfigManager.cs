@@ -62,6 +62,8 @@ public class RemoteGameConfigManager {
 	{
 		if (!GameConfigFactory.LoadConfigJson(json)) {
 			Debug.LogError("Remote game config refused, keeping the current one");
+			// Sections parsed before the refusal stay applied: the current config is loaded again.
+			GameConfigFactory.LoadConfigJson(ResourceDataManager.GetLatestConfigJson());
 			return false;
 		}
 

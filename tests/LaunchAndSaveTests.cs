@@ -31,6 +31,9 @@ public class LaunchAndSaveTests : GameTest {
 		var config = (Dictionary<string, object>)JsonHelper.Deserialize(ResourceDataManager.GetLatestConfigJson());
 		config.Remove("skills");
 		Assert.Contains("missing section: skills", Logged(() => Assert.False(GameConfigFactory.LoadConfigJson(JsonHelper.Serialize(config)))));
+		((Dictionary<string, object>)config["constants"])["minAppVersionNumberAndroid"] = 2.5;
+		Assert.False(RemoteGameConfigManager.Instance.ApplyRemoteConfig(JsonHelper.Serialize(config)));
+		Assert.Equal(0, GameConstants.Instance.minAppVersionNumberAndroid);
 
 		config = (Dictionary<string, object>)JsonHelper.Deserialize(ResourceDataManager.GetLatestConfigJson());
 		config["businesses"] = "none";
