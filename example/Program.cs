@@ -23,7 +23,17 @@ public static class Program {
 	// The scene's tagged roots under the UI canvas, each tagged with its name (TaggedObjects finds them).
 	static readonly string[] TaggedRoots = { "ForegroundCanvas", "DropCrateRoot", "RandomDropRoot", "FadingTextRoot", "WeaponCollectRoot" };
 
+	// Where the game's clock stood when the last launch on the save folder quit.
+	static string ClockFile {
+		get { return System.IO.Path.Combine(Application.persistentDataPath, "clock"); }
+	}
+
 	public static int Main(string[] args) {
+		// The frames run ahead of the wall clock: the game's clock starts no earlier than where the last launch left it.
+		if (System.IO.File.Exists(ClockFile)) {
+			Time.unscaledNow = Math.Max(0, Math.Ceiling(double.Parse(System.IO.File.ReadAllText(ClockFile), CultureInfo.InvariantCulture) - TimeHelper.Now));
+			TimeHelper.Tick();
+		}
 		RegisterScenes();
 		SceneManager.LoadScene("Main");
 		if (args.Contains("--bot")) {
@@ -307,6 +317,7 @@ public static class Program {
 
 	public static void Quit() {
 		Engine.BroadcastApplicationQuit();
+		System.IO.File.WriteAllText(ClockFile, TimeHelper.Now.ToString("R", CultureInfo.InvariantCulture));
 	}
 
 	/// <summary>
