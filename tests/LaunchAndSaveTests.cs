@@ -31,6 +31,9 @@ public class LaunchAndSaveTests : GameTest {
 		var config = (Dictionary<string, object>)JsonHelper.Deserialize(ResourceDataManager.GetLatestConfigJson());
 		config.Remove("skills");
 		Assert.Contains("missing section: skills", Logged(() => Assert.False(GameConfigFactory.LoadConfigJson(JsonHelper.Serialize(config)))));
+		((Dictionary<string, object>)config["constants"])["minAppVersionNumberAndroid"] = 2.5;
+		Assert.False(RemoteGameConfigManager.Instance.ApplyRemoteConfig(JsonHelper.Serialize(config)));
+		Assert.Equal(0, GameConstants.Instance.minAppVersionNumberAndroid);
 
 		config = (Dictionary<string, object>)JsonHelper.Deserialize(ResourceDataManager.GetLatestConfigJson());
 		config["businesses"] = "none";
@@ -155,6 +158,10 @@ public class LaunchAndSaveTests : GameTest {
 		});
 		Assert.Contains("OpenURL: " + GameConstants.Instance.androidStoreUrl, log);
 		Assert.DoesNotContain("Error:", log);
+
+		Program.Quit();
+		Launch();
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<ForceUpgradeDialog>());
 	}
 
 	/// <summary>What the game logs (standard output and error) while it plays.</summary>
