@@ -39,6 +39,8 @@ public static class Program {
 		if (args.Contains("--bot")) {
 			return RunBot(new GameBotConfig());
 		}
+		// The scene's Starts run before the first input, as in the game.
+		Engine.RunFrame();
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) {
 			if (!Command(line.Trim())) {
