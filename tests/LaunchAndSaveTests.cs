@@ -46,8 +46,17 @@ public class LaunchAndSaveTests : GameTest {
 	public void ProgressIsSavedEveryFewSecondsOnPauseAndOnQuitAndTheNextLaunchLoadsIt() {
 		Data.IncrementCash(100);
 		Send("BusinessListItem#2", "OnBuyButtonClicked");
+		// The fight's session counters are saved with the rest and load back.
+		Wait(5);
+		for (int i = 0; i < 3; i++) {
+			Send("TouchFiringManager", "OnPointerDown");
+			Send("TouchFiringManager", "OnPointerUp");
+		}
 		Wait(GameConstants.Instance.GetInt("autoSaveDataInterval", 10) + 1);
 		Assert.True(SavedData().BusinessSaveData["business1"].isPurchased);
+		Assert.True(Data.FightSaveData.BossesKilledThisSession > 0);
+		Assert.Equal(Data.FightSaveData.FightIncomeThisSession, SavedData().FightSaveData.FightIncomeThisSession);
+		Assert.Equal(Data.FightSaveData.BossesKilledThisSession, SavedData().FightSaveData.BossesKilledThisSession);
 
 		Data.IncrementCash(1000);
 		Program.Command("pause");
