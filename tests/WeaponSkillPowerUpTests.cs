@@ -127,6 +127,17 @@ public class WeaponSkillPowerUpTests : GameTest {
 		Assert.False(boost.IsActivated);
 		Assert.Equal(0, boost.data.quantity);
 		Assert.Equal(revenue, BusinessFactory.TapBusiness.revenue, 6);
+
+		// A crate caught as the boost runs out, before PowerUpManager ends it, stays in stock.
+		boost.data.quantity = 1;
+		Send("BusinessBoosterButton", "OnClick");
+		DropManager.Instance.DropPowerupCrateByType(DropManager.DropType.PowerUpBusiness);
+		while (boost.IsActivated) {
+			Engine.RunFrame();
+		}
+		Send("PowerupCrate", "OnPointerDown");
+		Wait(1);
+		Assert.Equal(1, boost.data.quantity);
 	}
 
 	[Fact]

@@ -96,12 +96,13 @@ namespace Core.Model
 
 
         /// <summary>
-        /// While active, new crates are queued instead of raising the live quantity, so the running
-        /// effect keeps the level it started with. Deactivate moves the queue into quantity.
+        /// From activation until Deactivate (even once the effect has run out), new crates are
+        /// queued instead of raising the live quantity, so the running effect keeps the level it
+        /// started with. Deactivate moves the queue into quantity.
         /// </summary>
         public void CollectFromCrate(PowerupCrate crate)
         {
-            if (IsActivated)
+            if (data.timeLastActivated > 0)
             {
                 data.queuedQuantity++;
             }
