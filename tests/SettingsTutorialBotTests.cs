@@ -154,6 +154,7 @@ public class SettingsTutorialBotTests : GameTest {
 		Wait(0.5f);
 		Assert.Equal(new[] { "SessionStart" }, LogData());
 
+		Data.AttributionData = new InstallAttributionData { afStatus = "Non-organic", afMediaSource = "ad_network" };
 		string output = Output(() => Program.Command("pause"));
 		Assert.Equal(new[] { "SessionStart", "SessionEnd" }, LogData());
 		foreach (string sink in new[] { "Amplitude.logEvent", "AppsFlyer.trackRichEvent", "Analytics.CustomEvent" }) {
@@ -161,6 +162,7 @@ public class SettingsTutorialBotTests : GameTest {
 		}
 		var snapshot = JsonHelper.Deserialize<Dictionary<string, object>>(ApiRequest.ReceivedForTests.Last().Fields["snapshot_json"]);
 		Assert.Equal(1L, Convert.ToInt64(snapshot["totalSessionCount"]));
+		Assert.Equal("ad_network", snapshot["afMediaSource"]);
 
 		Program.Command("resume");
 		Wait(0.5f);

@@ -124,7 +124,7 @@ namespace Core.Model
 
             snap.afCampaign = data.AttributionData.afCampaign;
             snap.afStatus = data.AttributionData.afStatus;
-            snap.afMediaSource = data.AttributionData.afStatus;
+            snap.afMediaSource = data.AttributionData.afMediaSource;
 
             // Embeds the whole persisted save, so the snapshot size follows the save size.
             snap.gameDataJson = GameData.JsonFromPersistence;
