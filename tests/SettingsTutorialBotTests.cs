@@ -271,6 +271,22 @@ public class SettingsTutorialBotTests : GameTest {
 		Assert.True(gameSeconds >= frameSeconds * 9, output);
 	}
 
+	[Fact]
+	public void TheBotLevelsUpBusinessesThroughTheBuyAllButtonAloneWhenItIsThere() {
+		// The buy-all button shows from the fifth level up on.
+		for (int cycle = 0; cycle < 5; cycle++) {
+			Data.IncrementCash(GameCycleManager.Instance.CycleNetWorthRequirement);
+			GameCycleManager.Instance.DoCycle();
+			Wait(10);
+		}
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<BuyAllBusinessesButton>());
+		Data.IncrementCash(1e12);
+		int level = BusinessFactory.TapBusiness.upgradeLevel;
+		GameBotController.Exec(new GameBotConfig()).ChangeState(GameBotStates.LevelUpBusiness);
+		Assert.Equal(level + 1, BusinessFactory.TapBusiness.upgradeLevel);
+		GameBotController.Stop();
+	}
+
 	/// <summary>What a player does in each tutorial step (and a frame of play).</summary>
 	void PlayTutorialStep(string state) {
 		switch (state) {

@@ -442,6 +442,7 @@ namespace Core.Bot
 				buttonUpgradeAll.OnButtonClick();
 				
 				ChangeState(GameBotStates.PickThingToDo);
+				return;
 			}
 			
 			
