@@ -315,6 +315,7 @@ namespace Core.Bot
 				if (TimeHelper.Now - timeLastAttack > timeBetweenAttacks) {
 					
 					BossManager.Instance.FireFromRandomPosition(false);
+					timeLastAttack = TimeHelper.Now;
 					
 					consecutiveFightCounter++;
 				}
@@ -335,6 +336,7 @@ namespace Core.Bot
 				var pos = new UnityEngine.Vector2(200,200);
 				
 				TouchFiringManager.Instance.punchFromScreenPos(pos);
+				timeLastAttack = TimeHelper.Now;
 				
 				consecutiveTapCounter++;
 			}
