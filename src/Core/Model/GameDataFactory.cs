@@ -249,6 +249,7 @@ namespace Core.Model
 			gameData.RandomDropsCollected = DataFactoryHelper.GetDictionaryDouble(dict, Properties.RandomDropsCollected, 0);
 			gameData.RandomDropIncomeThisCycle = DataFactoryHelper.GetDictionaryDouble(dict, Properties.RandomDropIncomeThisCycle, 0f);
 			gameData.BusinessIncomeThisSession = DataFactoryHelper.GetDictionaryDouble(dict, Properties.BusinessIncomeThisSession, 0f);
+			gameData.SpentOnBusinessesThisSession = DataFactoryHelper.GetDictionaryDouble(dict, Properties.SpentOnBusinessesThisSession, 0f);
 			gameData.RandomDropIncomeThisSession = DataFactoryHelper.GetDictionaryDouble(dict, Properties.RandomDropIncomeThisSession, 0f);
 			gameData.UpgradesPurchasedThisCycle = DataFactoryHelper.GetDictionaryInt(dict, Properties.UpgradesPurchasedThisCycle, 0);
 			gameData.UpgradesPurchasedThisSession = DataFactoryHelper.GetDictionaryInt(dict, Properties.UpgradesPurchasedThisSession, 0);
