@@ -85,8 +85,9 @@ namespace Core.Model
         // if the level is in excel file,  so it can override default
         bool hasManualValue(int level)
         {
-            // Level 1 always counts as manual so that the recursion ends at baseValue.
-            if(level == 1) {
+            // Level 1 always counts as manual so that the recursion ends at baseValue; a level
+            // below it does too, so it ends at getManualValue's 0 and warning.
+            if(level <= 1) {
                 return true;
             }
             else {
