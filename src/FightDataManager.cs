@@ -37,9 +37,9 @@ public class FightDataManager : MonoBehaviour {
 		else if ( upgradePurchased.config.businessId == "stamina_speed") {
 			if ( upgradePurchased.config.speedMultiplier > 1 ) {
 				// reset the timer to the same elapsed percentage (10 sec elapsed of 20 new start time == 5 sec elapsed of 10 new start time)
-				double elapsed = staminaRechargeTimedEvent.secondsUntilNextCount;
+				double elapsed = staminaRechargeTimedEvent.elapsedCount * rechargeInterval;
 				double newElapsedTime = elapsed * (1 / upgradePurchased.config.speedMultiplier );
-				fightGameData.TimeStaminaRechargeStarted -= newElapsedTime;
+				fightGameData.TimeStaminaRechargeStarted += elapsed - newElapsedTime;
 			}			
 		}
 	}

@@ -57,10 +57,14 @@ public class FightTests : GameTest {
 		Assert.Equal(36, Data.FightSaveData.StaminaBalance);
 		Assert.Contains("AmmoHUD/balanceLabel: 36", Screen());
 
-		// The Faster Reload upgrade halves the interval.
+		// The Faster Reload upgrade halves the interval; bought halfway through one, it leaves the
+		// timer halfway through the shorter one.
+		Wait(22);
 		Data.IncrementCash(5000);
 		UpgradeItem("up_ammo_speed_1").OnBuyButtonClicked();
 		Assert.Equal(22, FightDataManager.Instance.rechargeInterval);
+		Wait(1);
+		Assert.Equal(36, Data.FightSaveData.StaminaBalance);
 		Wait(23);
 		Assert.Equal(42, Data.FightSaveData.StaminaBalance);
 		Wait(3 * 22);
