@@ -201,6 +201,8 @@ public class FightDataManager : MonoBehaviour {
 			}
 			// eg. if we are at 80 of 90 max, return time left until full
 			int waitingFor = Mathf.RoundToInt ((float)( maxStamina - fightGameData.StaminaBalance ));
+			// Counted in recharge ticks, each granting what Update adds: 10 missing at 9 a tick is 2.
+			waitingFor = Mathf.CeilToInt( waitingFor / (float)Mathf.RoundToInt( (GameConstants.Instance.staminaPctPerRecharge/100f) * maxStamina ) );
 			double timeUntilFull = staminaRechargeTimedEvent.secondsUntilNextCount;
 			waitingFor -= 1; // we already have one recharge tick left
 			timeUntilFull += (waitingFor * rechargeInterval);

@@ -52,6 +52,8 @@ public class FightTests : GameTest {
 		Wait(1);
 		Assert.Contains("AmmoHUD/balanceLabel: 30", Screen());
 		Assert.Contains("AmmoHUD/moreInRoot/moreInLabel: 45s", Screen());
+		// 30 missing at 6 a tick is 5 ticks: this one and 4 more.
+		Assert.Equal(FightDataManager.Instance.staminaRechargeTimedEvent.secondsUntilNextCount + 4 * 45, FightDataManager.Instance.TimeUntilStaminaFull);
 
 		Wait(44.5f);
 		Assert.Equal(36, Data.FightSaveData.StaminaBalance);
