@@ -1,6 +1,7 @@
 using System.Linq;
 using Core.Model;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
@@ -124,6 +125,23 @@ public class FightTests : GameTest {
 		Assert.Null(Object.FindObjectOfType<BossKillCrate>());
 		Assert.Null(Object.FindObjectOfType<SkillPointCrate>());
 		Assert.Null(Object.FindObjectOfType<PowerupCrate>());
+	}
+
+	[Fact]
+	public void ATouchOnAWeaponCrateCollectsItOnce() {
+		ReturningPlayer(data => { });
+		DropManager.Instance.DropWeaonCrate("knife");
+		Wait(1);
+		int knives = ItemFactory.ById("knife").data.quantityOwned;
+
+		// A touch sends pointer-enter and pointer-down to the crate in the same frame.
+		var crate = Object.FindObjectOfType<WeaponCrate>().gameObject;
+		Input.SimulateTap(crate.transform.position);
+		crate.SendMessage("OnPointerEnter", new PointerEventData(EventSystem.current), SendMessageOptions.DontRequireReceiver);
+		crate.SendMessage("OnPointerDown", new PointerEventData(EventSystem.current), SendMessageOptions.DontRequireReceiver);
+		Engine.RunFrame();
+		Assert.Equal(knives + 1, ItemFactory.ById("knife").data.quantityOwned);
+		Assert.Equal(1, Data.CaughtCratesTotalCount);
 	}
 
 	[Fact]
