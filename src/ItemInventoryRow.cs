@@ -81,14 +81,16 @@ public class ItemInventoryRow : MonoBehaviour {
 			showPowerIncreaseMessage = false;
 		}
 
+		int animationsLeft = itemUis.Length;
 		foreach (var reqItem in itemUis) {
 			reqItem.Refresh();
 
             PoofAnimation.Create(reqItem.icon.transform.position + craftedItemPoofOffset, transform);
 
             var anim = WeaponCraftAnimation.AnimateFor(this, reqItem, animationSpeed);
-			// This handler runs once for each ingredient animation.
-			anim.onAnimationFinished += onCraftAnimationFinished;
+			// The handler runs once per craft, as its last ingredient animation ends, so the counter
+			// falls once for each time it rose.
+			anim.onAnimationFinished += () => { if (--animationsLeft == 0) { onCraftAnimationFinished(); } };
 		}
 
 		AudioHelper.Play("craft_item");

@@ -33,6 +33,24 @@ public class WeaponSkillPowerUpTests : GameTest {
 	}
 
 	[Fact]
+	public void ARowStaysCraftingWhileALaterCraftStillAnimates() {
+		Barrel.AddToInventory(2);
+		Grip.AddToInventory(2);
+		Send("WeaponsPanelButton", "OnClick");
+		var row = Object.FindObjectOfType<ItemInventoryRow>();
+
+		Send("InventoryCraftedItem", "ActiveOnClick");
+		Wait(0.3f);
+		Send("InventoryCraftedItem", "ActiveOnClick");
+		// The first craft's animations and its short wait are over; the second's still run.
+		Engine.RunFrame();
+		Assert.NotNull(Object.FindObjectOfType<WeaponCraftAnimation>());
+		Assert.True(row.isCrafting);
+		Wait(0.5f);
+		Assert.False(row.isCrafting);
+	}
+
+	[Fact]
 	public void CraftingWithoutEveryPartIsRefused() {
 		Barrel.AddToInventory(1);
 		Send("WeaponsPanelButton", "OnClick");
