@@ -93,6 +93,9 @@ public class FightTests : GameTest {
 		Assert.NotNull(Object.FindObjectOfType<SkillPointCrate>());
 		Assert.Equal(TerritoryConfigFactory.FromBossNumber(20).bgColor, CityBackground.Instance.mainColor);
 		Assert.Equal(Enumerable.Range(11, 10), Object.FindObjectsOfType<BossCharacter>().Select(c => c.boss.bossNumber).OrderBy(n => n));
+		// Henchmen stand higher the nearer they are to the main boss: 19 is 8 steps of a ninth of the top.
+		Assert.All(Object.FindObjectsOfType<HenchmanCharacter>(), h =>
+			Assert.Equal((h.boss.bossNumber - 11) * h.henchmenMaxYPos / 9f, h.GetComponent<RectTransform>().anchoredPosition.y, 3));
 	}
 
 	[Fact]
