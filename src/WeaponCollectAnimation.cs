@@ -100,7 +100,7 @@ public class WeaponCollectAnimation : MonoBehaviour {
     // The target is the weapons button's position at call time. It does not follow the button
     // afterwards.
     Vector3 targetPosition = NavButtons.Instance.weaponsButton.transform.position;
-    return ShowForItem(itemId, position, targetPosition, 1f);
+    return ShowForItem(itemId, position, targetPosition, speed);
   }
 
   public static WeaponCollectAnimation ShowForItem(string itemId, Vector3 position, Vector3 targetPosition, float speed = 1f) {
