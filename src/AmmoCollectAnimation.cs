@@ -26,7 +26,7 @@ public class AmmoCollectAnimation : MonoBehaviour {
 	private bool			hasHitHud = false;
 
 	/// <summary>
-	/// Shared by all calls. Each ShowAnimation call sets this value rather than adding to it.
+	/// Shared by all calls. Each ShowAnimation call adds its count, so earlier calls' ammo still held back stays.
 	/// </summary>
 	protected static int _ammoPendingAnimation = 0;
 
@@ -104,7 +104,7 @@ public class AmmoCollectAnimation : MonoBehaviour {
 
 		// The whole count is held back at once, so the HUD subtracts it during the 0.2s wait
 		// before any bullet exists.
-		_ammoPendingAnimation = count;
+		_ammoPendingAnimation += count;
 
 		CoroutineManager.DoLater(
 			() => {
