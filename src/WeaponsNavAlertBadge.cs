@@ -28,7 +28,7 @@ public class WeaponsNavAlertBadge : MonoBehaviour {
     Refresh();
   }
 
-  void OnDisable() {
+  void OnDestroy() {
     Core.Event.EventDispatcher.ItemInventoryChanged -= OnItemAddedToInventory;
   }
 
