@@ -26,7 +26,11 @@ public class BulletPool : MonoBehaviour {
 	}
 
     public void Release(Bullet bullet){
-        activeBulletObjs.Remove(bullet); 
+        // A bullet taken back at the cap is released again by its own shot later: only an active
+        // one goes back, so none is listed twice.
+        if(!activeBulletObjs.Remove(bullet)){
+            return;
+        }
         // Reparents back under the pool with worldPositionStays false, keeping the local transform
         // values.
         bullet.GetComponent<RectTransform>().SetParent(transform, false);
