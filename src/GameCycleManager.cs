@@ -42,8 +42,7 @@ public class GameCycleManager : MonoBehaviour
 
     /// <summary>
     /// Product of the first CycleNumber config entries. For example, at cycle 2 with entries 2 and
-    /// 3, this returns 6. At cycle 0 the loop does not run and the result is 1. Cycles past the end
-    /// of the list add 1.0, as in ProfitMultiplierIncreaseNextCycle.
+    /// 3, this returns 6. At cycle 0 the loop does not run and the result is 1.
     /// </summary>
     public double ProfitMultiplier
     {
@@ -51,7 +50,7 @@ public class GameCycleManager : MonoBehaviour
             CycleConfigDataPrefab config = CycleConfigDataPrefab.Instance;
             double ret = 1.0;
 
-            for (int i=0; i < CycleNumber && i < config.CycleProfitMultipliers.Count; i++) {
+            for (int i=0; i < CycleNumber; i++) {
                 ret *= config.CycleProfitMultipliers[i];
             }
 
@@ -102,7 +101,7 @@ public class GameCycleManager : MonoBehaviour
                 businessMoney = unboosted * businessMultiplier * skipBusiness;
             }
 
-            if ((skipWatch > 0 && timeToNW > skipWatch) || (skipBusiness > 0 && timeToNW > skipBusiness)) {                
+            if (timeToNW > skipWatch || timeToNW > skipBusiness) {                
                 return (remaining - (totalBoostMoney + businessMoney)) / unboosted + (skipWatch + skipBusiness);
             }
                         

@@ -155,8 +155,6 @@ namespace Core.Model {
             data.TotalAttackDamage = dict.GetDictionaryDouble(Properties.TotalAttackDamage, data.TotalAttackDamage);
             data.AttackDamageThisCycle = dict.GetDictionaryDouble(Properties.AttackDamageThisCycle, data.AttackDamageThisCycle);
             data.FightIncomeThisCycle = dict.GetDictionaryDouble(Properties.FightIncomeThisCycle, data.FightIncomeThisCycle);
-            data.FightIncomeThisSession = dict.GetDictionaryDouble(Properties.FightIncomeThisSession, data.FightIncomeThisSession);
-            data.BossesKilledThisSession = dict.GetDictionaryInt(Properties.BossesKilledThisSession, data.BossesKilledThisSession);
             data.TimeUnlimitedAmmoRechargeStarted = dict.GetDictionaryDouble(Properties.TimeUnlimitedAmmoRechargeStarted, data.TimeUnlimitedAmmoRechargeStarted);
             data.TimeWhenUnimitedAmmoActivated = dict.GetDictionaryDouble(Properties.TimeWhenUnimitedAmmoActivated, data.TimeWhenUnimitedAmmoActivated);
             // Read after stamina is restored, so a stored TimeLastAttack replaces any timestamp
