@@ -57,6 +57,8 @@ public class WeaponCrate : MonoBehaviour,
 
     Poof();
 
+    // Inactive at once, so the pointer-down of the tap whose pointer-enter collected it finds nothing.
+    gameObject.SetActive(false);
     Destroy(gameObject);
 
   }
