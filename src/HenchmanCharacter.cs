@@ -76,6 +76,7 @@ public class HenchmanCharacter : BossCharacter {
         var yMomentum = henchmenMaxYPos / 9f;
 
         pos2d.y = bossNumberOffset * yMomentum;
+        GetComponent<RectTransform>().anchoredPosition = pos2d;
     }
 
     /// <summary>
