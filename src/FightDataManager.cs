@@ -37,9 +37,9 @@ public class FightDataManager : MonoBehaviour {
 		else if ( upgradePurchased.config.businessId == "stamina_speed") {
 			if ( upgradePurchased.config.speedMultiplier > 1 ) {
 				// reset the timer to the same elapsed percentage (10 sec elapsed of 20 new start time == 5 sec elapsed of 10 new start time)
-				double elapsed = staminaRechargeTimedEvent.secondsUntilNextCount;
+				double elapsed = staminaRechargeTimedEvent.elapsedCount * rechargeInterval;
 				double newElapsedTime = elapsed * (1 / upgradePurchased.config.speedMultiplier );
-				fightGameData.TimeStaminaRechargeStarted -= newElapsedTime;
+				fightGameData.TimeStaminaRechargeStarted += elapsed - newElapsedTime;
 			}			
 		}
 	}
@@ -201,6 +201,8 @@ public class FightDataManager : MonoBehaviour {
 			}
 			// eg. if we are at 80 of 90 max, return time left until full
 			int waitingFor = Mathf.RoundToInt ((float)( maxStamina - fightGameData.StaminaBalance ));
+			// Counted in recharge ticks, each granting what Update adds: 10 missing at 9 a tick is 2.
+			waitingFor = Mathf.CeilToInt( waitingFor / (float)Mathf.RoundToInt( (GameConstants.Instance.staminaPctPerRecharge/100f) * maxStamina ) );
 			double timeUntilFull = staminaRechargeTimedEvent.secondsUntilNextCount;
 			waitingFor -= 1; // we already have one recharge tick left
 			timeUntilFull += (waitingFor * rechargeInterval);

@@ -1,6 +1,7 @@
 using System.Linq;
 using Core.Model;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 /// <summary>
@@ -52,15 +53,21 @@ public class FightTests : GameTest {
 		Wait(1);
 		Assert.Contains("AmmoHUD/balanceLabel: 30", Screen());
 		Assert.Contains("AmmoHUD/moreInRoot/moreInLabel: 45s", Screen());
+		// 30 missing at 6 a tick is 5 ticks: this one and 4 more.
+		Assert.Equal(FightDataManager.Instance.staminaRechargeTimedEvent.secondsUntilNextCount + 4 * 45, FightDataManager.Instance.TimeUntilStaminaFull);
 
 		Wait(44.5f);
 		Assert.Equal(36, Data.FightSaveData.StaminaBalance);
 		Assert.Contains("AmmoHUD/balanceLabel: 36", Screen());
 
-		// The Faster Reload upgrade halves the interval.
+		// The Faster Reload upgrade halves the interval; bought halfway through one, it leaves the
+		// timer halfway through the shorter one.
+		Wait(22);
 		Data.IncrementCash(5000);
 		UpgradeItem("up_ammo_speed_1").OnBuyButtonClicked();
 		Assert.Equal(22, FightDataManager.Instance.rechargeInterval);
+		Wait(1);
+		Assert.Equal(36, Data.FightSaveData.StaminaBalance);
 		Wait(23);
 		Assert.Equal(42, Data.FightSaveData.StaminaBalance);
 		Wait(3 * 22);
@@ -86,6 +93,9 @@ public class FightTests : GameTest {
 		Assert.NotNull(Object.FindObjectOfType<SkillPointCrate>());
 		Assert.Equal(TerritoryConfigFactory.FromBossNumber(20).bgColor, CityBackground.Instance.mainColor);
 		Assert.Equal(Enumerable.Range(11, 10), Object.FindObjectsOfType<BossCharacter>().Select(c => c.boss.bossNumber).OrderBy(n => n));
+		// Henchmen stand higher the nearer they are to the main boss: 19 is 8 steps of a ninth of the top.
+		Assert.All(Object.FindObjectsOfType<HenchmanCharacter>(), h =>
+			Assert.Equal((h.boss.bossNumber - 11) * h.henchmenMaxYPos / 9f, h.GetComponent<RectTransform>().anchoredPosition.y, 3));
 	}
 
 	[Fact]
@@ -118,6 +128,23 @@ public class FightTests : GameTest {
 		Assert.Null(Object.FindObjectOfType<BossKillCrate>());
 		Assert.Null(Object.FindObjectOfType<SkillPointCrate>());
 		Assert.Null(Object.FindObjectOfType<PowerupCrate>());
+	}
+
+	[Fact]
+	public void ATouchOnAWeaponCrateCollectsItOnce() {
+		ReturningPlayer(data => { });
+		DropManager.Instance.DropWeaonCrate("knife");
+		Wait(1);
+		int knives = ItemFactory.ById("knife").data.quantityOwned;
+
+		// A touch sends pointer-enter and pointer-down to the crate in the same frame.
+		var crate = Object.FindObjectOfType<WeaponCrate>().gameObject;
+		Input.SimulateTap(crate.transform.position);
+		crate.SendMessage("OnPointerEnter", new PointerEventData(EventSystem.current), SendMessageOptions.DontRequireReceiver);
+		crate.SendMessage("OnPointerDown", new PointerEventData(EventSystem.current), SendMessageOptions.DontRequireReceiver);
+		Engine.RunFrame();
+		Assert.Equal(knives + 1, ItemFactory.ById("knife").data.quantityOwned);
+		Assert.Equal(1, Data.CaughtCratesTotalCount);
 	}
 
 	[Fact]
