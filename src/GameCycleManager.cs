@@ -42,7 +42,8 @@ public class GameCycleManager : MonoBehaviour
 
     /// <summary>
     /// Product of the first CycleNumber config entries. For example, at cycle 2 with entries 2 and
-    /// 3, this returns 6. At cycle 0 the loop does not run and the result is 1.
+    /// 3, this returns 6. At cycle 0 the loop does not run and the result is 1. Cycles past the end
+    /// of the list add 1.0, as in ProfitMultiplierIncreaseNextCycle.
     /// </summary>
     public double ProfitMultiplier
     {
@@ -50,7 +51,7 @@ public class GameCycleManager : MonoBehaviour
             CycleConfigDataPrefab config = CycleConfigDataPrefab.Instance;
             double ret = 1.0;
 
-            for (int i=0; i < CycleNumber; i++) {
+            for (int i=0; i < CycleNumber && i < config.CycleProfitMultipliers.Count; i++) {
                 ret *= config.CycleProfitMultipliers[i];
             }
 

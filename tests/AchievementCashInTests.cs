@@ -89,6 +89,19 @@ public class AchievementCashInTests : GameTest {
 	}
 
 	[Fact]
+	public void CashingInPastTheLastConfiguredCycleKeepsTheMultiplierReached() {
+		Data.CycleNumber = 10;
+		Data.IncrementCash(1e9);
+		CashIn();
+		Assert.Equal(11, GameCycleManager.Instance.CycleNumber);
+		// The ten configured x3 stay, and the lemonade stand's first collect pays 2 at that.
+		Data.IncrementCash(25);
+		Send("BusinessListItem#2", "OnBuyButtonClicked");
+		Wait(2.1f);
+		Assert.Equal(2 * Math.Pow(3, 10), Data.CashBalance, 6);
+	}
+
+	[Fact]
 	public void LevellingUpBeforeTheRequirementIsRefusedAndOffersTheMissingCashForGems() {
 		Data.IncrementCash(1e6 - 3000);
 		Data.IncrementGems(15, true);
