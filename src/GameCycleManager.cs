@@ -102,7 +102,7 @@ public class GameCycleManager : MonoBehaviour
                 businessMoney = unboosted * businessMultiplier * skipBusiness;
             }
 
-            if (timeToNW > skipWatch || timeToNW > skipBusiness) {                
+            if ((skipWatch > 0 && timeToNW > skipWatch) || (skipBusiness > 0 && timeToNW > skipBusiness)) {                
                 return (remaining - (totalBoostMoney + businessMoney)) / unboosted + (skipWatch + skipBusiness);
             }
                         

@@ -102,6 +102,20 @@ public class AchievementCashInTests : GameTest {
 	}
 
 	[Fact]
+	public void TheLevelUpDialogCountsTheTimeLeftAtTheBoostedRateWhenTheGoalComesBeforeTheBoostEnds() {
+		Data.IncrementCash(25);
+		Send("BusinessListItem#2", "OnBuyButtonClicked");
+		Send("WatchAdForProfitUI", "OnClick");
+		Wait(1);
+		// An hour and 30 s at the boosted rate, well inside the ad boost's four hours.
+		Data.IncrementCash(GameCycleManager.Instance.CycleNetWorthRequirement - Data.NetWorth - 3630 * IdleIncomeManager.Instance.ProfitPerSecond);
+
+		Send("CashInButtonUI", "OnButtonClick");
+		Wait(0.1f);
+		Assert.Contains("CashInDialog/timeLeftLabel: 1h 30s", Screen());
+	}
+
+	[Fact]
 	public void LevellingUpBeforeTheRequirementIsRefusedAndOffersTheMissingCashForGems() {
 		Data.IncrementCash(1e6 - 3000);
 		Data.IncrementGems(15, true);
