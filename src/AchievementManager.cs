@@ -46,7 +46,7 @@ public class AchievementManager : MonoBehaviour
 				var collectedLevel = a.saveData.collectedLevel;
 				var earnedLevel = a.highestLevelPlayerEarned;
 
-				if(a.saveData.notifiedPlayerLevel < collectedLevel) {
+				if(a.saveData.notifiedPlayerLevel < earnedLevel) {
 					AudioHelper.Play("cash_collected");
 					TopMessageManager.ShowMessage("<size=35><color='#00f148'>Achievement Unlocked!</color></size>\n<size=30><color=white>" + a.description + "</color></size>");
 				}

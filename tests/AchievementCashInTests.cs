@@ -43,6 +43,19 @@ public class AchievementCashInTests : GameTest {
 	}
 
 	[Fact]
+	public void ASecondLevelReachedBeforeTheFirstIsClaimedIsAnnouncedToo() {
+		Data.IncrementCash(1e6);
+		Wait(1);
+		Assert.Contains("Achievement Unlocked!", Screen());
+		Wait(3);
+		Assert.DoesNotContain("Achievement Unlocked!", Screen());
+
+		Data.IncrementCash(9e6);
+		Wait(1);
+		Assert.Contains("Achievement Unlocked!", Screen());
+	}
+
+	[Fact]
 	public void TheSettingsGooglePlayButtonOpensTheAchievementsScreen() {
 		var output = new StringWriter();
 		var console = Console.Out;
