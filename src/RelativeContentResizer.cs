@@ -39,7 +39,7 @@ public class RelativeContentResizer : MonoBehaviour
         if (ResizeWidth)
         {
             
-            float targetWidth = targetContainersHeight * TargetWidthPercent;
+            float targetWidth = targetContainerWidth * TargetWidthPercent;
             if (targetWidth < MinWidth)
             {
                 targetWidth = MinWidth;
