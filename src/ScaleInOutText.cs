@@ -99,6 +99,7 @@ public class ScaleInOutText : MonoBehaviour
         {
             scale.x = scale.y = scale.z = scaleCurve.Evaluate(_elapsedPercent);
             label.transform.localScale = scale;
+            label.color = color;
         }
     }
 
