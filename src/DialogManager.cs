@@ -180,7 +180,7 @@ public class DialogManager : MonoBehaviour {
 		var screenBlockInstance = transform.GetComponentInChildren<DialogScreenBlock> (true);
 		if (screenBlockInstance != null) {
 			// The block stays while any showing dialog still uses the overlay.
-			if (FirstActiveDialog == null || !FirstActiveDialog.UseScreenOverlay) {
+			if (!Array.Exists (GetComponentsInChildren<Dialog> (true), d => d.isShowing && d.UseScreenOverlay)) {
 				screenBlockInstance.FadeOut ();
 			}
 
