@@ -51,6 +51,10 @@ public class SpinValueLabel : MonoBehaviour
 		get { return _targetValue; }
 		set
 		{
+			if (value == _targetValue)
+			{
+				return;
+			}
 			_targetValue = value;
 			t = 0;
 			
