@@ -48,7 +48,7 @@ public class ButtonShine : MonoBehaviour {
 			//floating point time precision increases error over time, although it should be ok for a long while
 			animT = (Time.timeSinceLevelLoad*shineTimeScale) % shineAnimLength;
 			
-			anchoredPos.x = -1f * shineAnimCurve.Evaluate(animT*(1f/shineTimeScale)) * width;
+			anchoredPos.x = -1f * shineAnimCurve.Evaluate(animT) * width;
 			shineOverlayRectT.anchoredPosition = anchoredPos;
 		}
 	}
