@@ -39,7 +39,7 @@ public class CityArea : MonoBehaviour
 
 	public static void Shake(float duration = 0.4f, float magnitude = 30f, float speed = 20f)
 	{
-		if (Instance.transform.GetChild(0).GetComponent<PerlinShake>() != null) //Prevent double shaking
+		if (Instance.GetComponent<PerlinShake>() != null) //Prevent double shaking
 		{
 			return;
 		}
