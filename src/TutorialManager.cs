@@ -1606,7 +1606,7 @@ public class TutorialManager : StateBehaviour
 			tapBusinessPointer.gameObject.name = "TapBusinessButtonPoint";
 		}
 
-		return business1Tap;
+		return tapBusinessPointer;
 	}
 
 	private void hideTapBusinessPointer()
