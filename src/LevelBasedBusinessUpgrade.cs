@@ -33,13 +33,13 @@ public class LevelBasedBusinessUpgrade
 
     /// <summary>
     /// Returns 1 below level 100. From 100 on, the result is 3 raised to the number of whole
-    /// hundreds, so level 250 gives 9.
+    /// hundreds, so level 250 gives 9, times 2 raised to the number of whole thousands from 1000 on.
     /// </summary>
     public static double GetProfitMultiplier(int level)
     {
         double multiplier = 1;
 
-        if (level > 1000)
+        if (level >= 1000)
         {
             multiplier = Math.Pow(2, Mathf.FloorToInt((float)level / 1000f));
         }
@@ -47,7 +47,7 @@ public class LevelBasedBusinessUpgrade
         // 3x every 100 levels!
         if (level >= 100)
         {
-            multiplier = Math.Pow(3, Mathf.FloorToInt((float)level / 100f));
+            multiplier *= Math.Pow(3, Mathf.FloorToInt((float)level / 100f));
         }
         else
         {
