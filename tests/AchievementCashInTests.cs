@@ -43,6 +43,19 @@ public class AchievementCashInTests : GameTest {
 	}
 
 	[Fact]
+	public void ASecondLevelReachedBeforeTheFirstIsClaimedIsAnnouncedToo() {
+		Data.IncrementCash(1e6);
+		Wait(1);
+		Assert.Contains("Achievement Unlocked!", Screen());
+		Wait(3);
+		Assert.DoesNotContain("Achievement Unlocked!", Screen());
+
+		Data.IncrementCash(9e6);
+		Wait(1);
+		Assert.Contains("Achievement Unlocked!", Screen());
+	}
+
+	[Fact]
 	public void TheSettingsGooglePlayButtonOpensTheAchievementsScreen() {
 		var output = new StringWriter();
 		var console = Console.Out;
@@ -86,6 +99,33 @@ public class AchievementCashInTests : GameTest {
 		Assert.Equal(2, Data.ItemSaveData["pistol_barrel"].quantityOwned);
 		Assert.Contains("CashInButtonUI/progressLabel: 0%", Screen());
 		Assert.False(UnityEngine.Object.FindObjectOfType<PromptForReviewDialog>());
+	}
+
+	[Fact]
+	public void CashingInPastTheLastConfiguredCycleKeepsTheMultiplierReached() {
+		Data.CycleNumber = 10;
+		Data.IncrementCash(1e9);
+		CashIn();
+		Assert.Equal(11, GameCycleManager.Instance.CycleNumber);
+		// The ten configured x3 stay, and the lemonade stand's first collect pays 2 at that.
+		Data.IncrementCash(25);
+		Send("BusinessListItem#2", "OnBuyButtonClicked");
+		Wait(2.1f);
+		Assert.Equal(2 * Math.Pow(3, 10), Data.CashBalance, 6);
+	}
+
+	[Fact]
+	public void TheLevelUpDialogCountsTheTimeLeftAtTheBoostedRateWhenTheGoalComesBeforeTheBoostEnds() {
+		Data.IncrementCash(25);
+		Send("BusinessListItem#2", "OnBuyButtonClicked");
+		Send("WatchAdForProfitUI", "OnClick");
+		Wait(1);
+		// An hour and 30 s at the boosted rate, well inside the ad boost's four hours.
+		Data.IncrementCash(GameCycleManager.Instance.CycleNetWorthRequirement - Data.NetWorth - 3630 * IdleIncomeManager.Instance.ProfitPerSecond);
+
+		Send("CashInButtonUI", "OnButtonClick");
+		Wait(0.1f);
+		Assert.Contains("CashInDialog/timeLeftLabel: 1h 30s", Screen());
 	}
 
 	[Fact]
