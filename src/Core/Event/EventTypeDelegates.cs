@@ -13,7 +13,7 @@ namespace Core.Event
 	/// <summary>
 	/// Handlers receive the level count given to TriggerBusinessLevelIncreased.
 	/// </summary>
-	public delegate void HandleBusinessLevelIncreased(Business business, int newLevel);
+	public delegate void HandleBusinessLevelIncreased(Business business, int numberOfLevels);
 	
 	
 	public delegate void HandleGameConfigUpdated();

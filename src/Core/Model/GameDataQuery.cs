@@ -250,12 +250,12 @@ namespace Core.Model
 
                 // get profit rate
                 double profitPerSecond = IdleIncomeManager.Instance.ProfitPerSecond;
-                double timeUntilBizLevelUp = LowestUpgradeCost / profitPerSecond;
-                double timeUntilUpgade = LowestBusinessLevelUpCost / profitPerSecond;
+                double timeUntilUpgrade = LowestUpgradeCost / profitPerSecond;
+                double timeUntilBizLevelUp = LowestBusinessLevelUpCost / profitPerSecond;
 
                 // Mathf.Min takes floats. Times beyond float range, such as Double.MaxValue
                 // divided by a small rate or anything divided by zero profit, become infinity.
-                return Mathf.Min((float)timeUntilBizLevelUp, (float)timeUntilUpgade);
+                return Mathf.Min((float)timeUntilUpgrade, (float)timeUntilBizLevelUp);
             }
         }
 
