@@ -73,7 +73,7 @@ namespace Core.Model
                 switch (data.powerUpType)
                 {
                     case PowerUpType.AutoAttack: return GameConstants.Instance.powerUpAutoAttackDuration;
-                    case PowerUpType.BusinessBooster: return GameConstants.Instance.GetDouble("powerUpBusinessBoostDuration", 30);
+                    case PowerUpType.BusinessBooster: return GameConstants.Instance.powerUpBusinessBoostDuration;
                     default: return 0;
                 }
             }
@@ -226,8 +226,7 @@ namespace Core.Model
         {
             get
             {
-                double now = TimeHelper.Now;
-                return now - data.timeLastActivated;
+                return TimeHelper.Now - data.timeLastActivated;
             }
         }
 
