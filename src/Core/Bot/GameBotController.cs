@@ -688,9 +688,7 @@ namespace Core.Bot
 			
 			// The first unpurchased, affordable upgrade in AllUpgrades order, or null if there is
 			// none.
-			var upgrade = BusinessUpgradeFactory.AllUpgrades.Find(u => { return u.isPurchased == false && u.canAfford; });
-			
-			return upgrade;
+			return BusinessUpgradeFactory.AllUpgrades.Find(u => { return u.isPurchased == false && u.canAfford; });
 		}
 		
 		bool IsSessionStalled {

@@ -77,8 +77,7 @@ namespace Core.IAP
 				case "stamina":
 					return this.rewardValue;
 				case "staminaPct":
-					var s = FightDataManager.Instance.maxStamina * (rewardValue / 100.0f);
-					return Mathf.RoundToInt(s);
+					return Mathf.RoundToInt(FightDataManager.Instance.maxStamina * (rewardValue / 100.0f));
 				default:
 					return 0;
 				}

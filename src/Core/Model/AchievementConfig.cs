@@ -77,8 +77,7 @@ namespace Core.Model
                 // Each call recomputes the whole chain back to the last manual level, so the cost
                 // grows with the number of computed levels above it.
                 double previousValue = GetTargetValueForLevel(level-1);
-                double result = (previousValue + linearIncrease) * increaseMultiplier;
-                return result;
+                return (previousValue + linearIncrease) * increaseMultiplier;
             }
         }
 

@@ -419,8 +419,7 @@ namespace Core.Model
 		public static string ToJSON(GameData data)
 		{
 			Dictionary<string, object> dict = ToDictionary(data);
-			string json = JsonHelper.Serialize(dict);
-			return json;
+			return JsonHelper.Serialize(dict);
 		}
 
 		/// <summary>

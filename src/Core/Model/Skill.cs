@@ -69,8 +69,7 @@ namespace Core.Model
 		/// Example: level 2, costLinear 3, costExponent 2 gives floor(2*3 + 2^2) = 10 points.
 		/// </summary>
 		public int UpgradeCost { get { 
-				var exp = config.costExponent;
-				return Mathf.FloorToInt(level * config.costLinear + Mathf.Pow(level, exp));
+				return Mathf.FloorToInt(level * config.costLinear + Mathf.Pow(level, config.costExponent));
 			} 
 		}
 

@@ -42,7 +42,7 @@ namespace Core.Model
         public static TerritoryConfig FromBossNumber(int bossNumber)
         {
             TerritoriesConfigPrefab prefab = TerritoriesConfigPrefab.Instance;
-            int territoryIndex = (Mathf.CeilToInt((float)bossNumber / 10f) - 1) % prefab.Territories.Count;
+            int territoryIndex = (Mathf.CeilToInt(bossNumber / 10f) - 1) % prefab.Territories.Count;
             return prefab.Territories[territoryIndex];
         }
 
