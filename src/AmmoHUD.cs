@@ -40,23 +40,23 @@ public class AmmoHUD : MonoBehaviour {
 	}
 
 	void Update () {
-		int updateCount = AmmoCollectAnimation.TotalAmmoCollecting;
+		int ammoCollecting = AmmoCollectAnimation.TotalAmmoCollecting;
 		FightDataManager fdMgr = FightDataManager.Instance;
 		// Ammo still in flight is subtracted, because stamina is added up front. This lets the
 		// label climb as bullets land.
-		double totalBalance = fdMgr.fightGameData.StaminaBalance - updateCount;
+		double totalBalance = fdMgr.fightGameData.StaminaBalance - ammoCollecting;
 		if (totalBalance != balanceLastChange) {
 			balanceLastChange = totalBalance;
 			balanceLabel.TargetValue = totalBalance;
 		}
 
-		if (ammoCollectingLastFrame != updateCount) {
+		if (ammoCollectingLastFrame != ammoCollecting) {
 			// When collecting starts, the label jumps to the reduced value without spinning, so it
 			// never counts down before counting up.
-			if (ammoCollectingLastFrame <= 0 && updateCount > 0) {
+			if (ammoCollectingLastFrame <= 0 && ammoCollecting > 0) {
 				balanceLabel.TargetValueNoAnimation = totalBalance;
 			}
-			ammoCollectingLastFrame = updateCount;
+			ammoCollectingLastFrame = ammoCollecting;
 		}
 
 		if(fdMgr.isAtMaxStamina) {

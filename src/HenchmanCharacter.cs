@@ -73,9 +73,9 @@ public class HenchmanCharacter : BossCharacter {
     void Refresh_Ypos(){
         var pos2d = GetComponent<RectTransform>().anchoredPosition;
         int bossNumberOffset = 9 - (BossManager.Instance.CurrentMainBossNumber - boss.bossNumber);
-        var yMomentum = henchmenMaxYPos / 9f;
+        var ySpacingPerBoss = henchmenMaxYPos / 9f;
 
-        pos2d.y = bossNumberOffset * yMomentum;
+        pos2d.y = bossNumberOffset * ySpacingPerBoss;
         GetComponent<RectTransform>().anchoredPosition = pos2d;
     }
 

@@ -97,11 +97,11 @@ public class HenchmanWalkController : StateBehaviour
         // Vertical slot. With main boss 12 and this boss 10 there are 9 - 2 = 7 slots, and with
         // maxBossYPosition 900 each slot is 100, so y = 700.
         int numBossesAboveMe = 9 - (BossManager.Instance.CurrentMainBossNumber - character.boss.bossNumber);
-        float pareYSpot = BossManager.Instance.maxBossYPosition / 9f;
+        float ySpacingPerBoss = BossManager.Instance.maxBossYPosition / 9f;
 
         bool isCurrentState = character.animationController.GetCurrentAnimatorStateInfo(0).IsName("Walk");
 
-        charPos.y = numBossesAboveMe * pareYSpot;
+        charPos.y = numBossesAboveMe * ySpacingPerBoss;
         // Goes back to idle when the boss is dead, when it is within 0.1 of the target x, or when
         // animator layer 0 is not in the "Walk" state.
         if (character.boss.data.hp <= 0 || Mathf.Abs(walkToPosX - charPos.x) <= .1f || !isCurrentState)

@@ -127,11 +127,11 @@ public class PowerUpManager : MonoBehaviour
         get {
             double ret = 1;
 
-            PowerUp business = PowerUpFactory.ByType(PowerUpType.AutoAttack);
+            PowerUp autoAttack = PowerUpFactory.ByType(PowerUpType.AutoAttack);
             
-            if(business.IsActivated) {
+            if(autoAttack.IsActivated) {
                 double baseBoost = GameConstants.Instance.powerUpAutoAttackBaseStrengthMultiplier;
-                double boostPerUpgrade = business.data.quantity * GameConstants.Instance.powerUpAutoAttackMultiplierIncreasePerQty;
+                double boostPerUpgrade = autoAttack.data.quantity * GameConstants.Instance.powerUpAutoAttackMultiplierIncreasePerQty;
                 ret *= baseBoost + boostPerUpgrade;
             }
 

@@ -112,11 +112,11 @@ public class RandomizedDropTruck : MonoBehaviour, IPointerDownHandler
         // Only add Videos if...
         // - Business booster is not active or user has no ammo
         // - and they have collected a random drop before..
-        bool areOtherDropsAllowed = PowerUpManager.Instance.IsPowerupActive(Core.Model.PowerUpType.BusinessBooster) && (GameDataManager.Instance.Data.FightSaveData.StaminaBalance > 0);
+        bool skipAdDrops = PowerUpManager.Instance.IsPowerupActive(Core.Model.PowerUpType.BusinessBooster) && (GameDataManager.Instance.Data.FightSaveData.StaminaBalance > 0);
         // On the first drop ever the pool is only stamina and cash. For example, with all three ad
         // types available afterwards, it has five entries.
-        areOtherDropsAllowed = areOtherDropsAllowed || GameDataManager.Instance.Data.RandomDropsCollected < 1;
-        if (!areOtherDropsAllowed)
+        skipAdDrops = skipAdDrops || GameDataManager.Instance.Data.RandomDropsCollected < 1;
+        if (!skipAdDrops)
         {
             // Make sure the ad is looking good
             if (WatchAdForAmmoDialog.IsAvailable && GameConstants.Instance.GetBool("adForAmmoTruckEnabled", true))
