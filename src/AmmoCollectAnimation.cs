@@ -137,7 +137,7 @@ public class AmmoCollectAnimation : MonoBehaviour {
 					// Rotate in one direction or the other randomly.
 					bullet.rotation = new Vector3 (0, 0, UnityEngine.Random.value > 0.5f ? rotationSpeed : rotationSpeed * -1);
 
-					Vector3 rand = ((Vector2)UnityEngine.Random.insideUnitCircle * radius).toXYZ();
+					Vector3 rand = (UnityEngine.Random.insideUnitCircle * radius).toXYZ();
 					bullet.transform.position = pos + rand;
 				};
 				for (int i = 0; i < ammoObjsToSpawn; i++) {

@@ -43,8 +43,7 @@ public class BossCharacter : MonoBehaviour {
                 0
             );
 
-            Vector3 target = BulletTargetCenter + randomOffset;
-            return target;
+            return BulletTargetCenter + randomOffset;
         }
     }
     public Animator animationController;
@@ -203,8 +202,7 @@ public class BossCharacter : MonoBehaviour {
 
         if(hasAnimationController)
         {
-            string hitTrigger = "Hit";
-            animationController.SetTrigger(hitTrigger);
+            animationController.SetTrigger("Hit");
         }
 
         if(isHenchmen)

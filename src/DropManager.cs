@@ -211,8 +211,7 @@ public class DropManager : MonoBehaviour {
 
 		// Stamped here, so a direct call also restarts the spawn cool-down.
 		timeLastDropTruckSpawned = TimeHelper.Now;
-		var instance = DropTruckPrefab.AddChild<RandomizedDropTruck> (TaggedObjects.RandomDropRoot.transform);
-		return instance;
+		return DropTruckPrefab.AddChild<RandomizedDropTruck> (TaggedObjects.RandomDropRoot.transform);
 	}
 
 	int attacksSinceLastCrateDrop {

@@ -156,9 +156,7 @@ public class FightDataManager : MonoBehaviour {
 
 	public double PlayerPunchStrength {
 		get {
-			double pctBasedOnStrength = PlayerStrength;
-
-			double punchStrength = System.Math.Max ( 1, (pctBasedOnStrength * GameConstants.Instance.GetDouble (string.Empty, 0.01)));
+			double punchStrength = System.Math.Max ( 1, (PlayerStrength * GameConstants.Instance.GetDouble (string.Empty, 0.01)));
 			Skill skill = SkillFactory.BySkillType( Core.Model.SkillTypes.PunchDamage );
 			punchStrength *= (1 + skill.CurrentValueIncrease);
 			return System.Math.Round( punchStrength );

@@ -17,7 +17,7 @@ public class HenchmanSkinFactory
 
         HenchmanSkinConfig cfg = HenchmanSkinConfig.Instance;
 
-        HenchmanSkin skin = new HenchmanSkin
+        return new HenchmanSkin
         {
             Head = ArrayHelper.RandomElement(ref cfg.AllHeads),
             ClothesColor = ArrayHelper.RandomElement(ref cfg.ClothesColors),
@@ -25,7 +25,5 @@ public class HenchmanSkinFactory
             Shades = UnityEngine.Random.Range(0f, 1f) >= 0.5f ? ArrayHelper.RandomElement(ref cfg.AllShades) : null,
             Gun = ArrayHelper.RandomElement(ref cfg.AllGuns)
         };
-
-        return skin;
     }
 }

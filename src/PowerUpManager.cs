@@ -19,8 +19,7 @@ public class PowerUpManager : MonoBehaviour
 
     public bool IsPowerupActive(PowerUpType type) {
         // The type must be known to PowerUpFactory.
-        PowerUp power = PowerUpFactory.ByType(type);
-        return power.IsActivated;        
+        return PowerUpFactory.ByType(type).IsActivated;        
     }
 
     public bool IsBusinessBoosterActive {

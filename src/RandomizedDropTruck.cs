@@ -55,7 +55,7 @@ public class RandomizedDropTruck : MonoBehaviour, IPointerDownHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        Vector3 truckPosition = ((RectTransform)transform).position;
+        Vector3 truckPosition = transform.position;
         var pos = new Vector2(truckPosition.x, truckPosition.y);
 
         // Cast non-zero distance Ray to process  all 2D Colliders

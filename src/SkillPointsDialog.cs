@@ -48,7 +48,7 @@ public class SkillPointsDialog : Dialog
 		levelUpMultiplier.text = "x " + incomeMultiplier;
 		totalAmmoSpentLabel.text = NumberFormat.LetterSuffix(GameDataManager.Instance.Data.FightSaveData.TotalStaminaSpent);
 		// Example: a highest boss number of 47 shows 4.
-		highestBossKilledLabel.text = "" + Mathf.FloorToInt((float)(GameDataManager.Instance.Data.FightSaveData.HighestBossNumberKilled / 10f));
+		highestBossKilledLabel.text = "" + Mathf.FloorToInt(GameDataManager.Instance.Data.FightSaveData.HighestBossNumberKilled / 10f);
 		
 		totalBossesKilledLabel.text = "" + totalNonHenchmenBossesKilled;
 		// Kills are split as one tenth bosses and the rest henchmen. Example: 47 kills shows 4
@@ -79,7 +79,7 @@ public class SkillPointsDialog : Dialog
 	{
 		get
 		{
-			return Mathf.Floor((float)(GameDataManager.Instance.Data.FightSaveData.TotalBossesKilled / 10));
+			return Mathf.Floor(GameDataManager.Instance.Data.FightSaveData.TotalBossesKilled / 10);
 		}
 	}
 	

@@ -20,7 +20,7 @@ public class WeaponsNavButton : NavButton {
   public void AnimateItemCollect(ItemConfig item) {
 
 
-    var popup = WeaponCollectMessage.Show(item.power, transform.position);
+    WeaponCollectMessage.Show(item.power, transform.position);
 
 
     GetComponent<Animation>().Play("WeaponNavButtonHit");
