@@ -146,7 +146,7 @@ public class AmmoCollectAnimation : MonoBehaviour {
 
 				// The remainder is released after the last spawn plus emitDuration. Example: 3
 				// objects, 0.1s apart, emitDuration 1 gives 1.3s after the initial 0.2s.
-				float doSpawnTime = (float)ammoObjsToSpawn * delay + prefab.emitDuration;
+				float doSpawnTime = ammoObjsToSpawn * delay + prefab.emitDuration;
 				CoroutineManager.DoLater(
 					() => {
 					// Any left over ammoPendingAnimation is from any remaining ammo we were going to be sending via some bullet animation that

@@ -331,7 +331,7 @@ public class BossManager : MonoBehaviour {
 
 		// For example, current boss 13 gives main boss 20 and numBosses 7, and the loop ensures 13
 		// through 20 exist. Current boss 20 gives only 20.
-		int nextMainBossNumber = Mathf.CeilToInt((float)currentBossNumber / 10f) * 10;
+		int nextMainBossNumber = Mathf.CeilToInt(currentBossNumber / 10f) * 10;
 		int numBosses = nextMainBossNumber - currentBossNumber;
 
 		for (int c = numBosses + 1, i = 0; i < c; i++) {
@@ -359,7 +359,7 @@ public class BossManager : MonoBehaviour {
 	
 	public int CurrentMainBossNumber {
 		get {
-			return Mathf.CeilToInt((float)CurrentBossNumber / 10f) * 10;
+			return Mathf.CeilToInt(CurrentBossNumber / 10f) * 10;
 		}
 	}
 	
