@@ -23,7 +23,7 @@ public class BuyAllUpgradesButton : MonoBehaviour {
 			return;
 		}
 		
-		List<BusinessUpgrade> unPurchasedUpgrades = Core.Model.BusinessUpgradeFactory.AllUpgrades;
+		List<BusinessUpgrade> allUpgrades = Core.Model.BusinessUpgradeFactory.AllUpgrades;
 
 		
 		//keep purchasing the first unpurchased upgrade until an error occurs
@@ -32,8 +32,8 @@ public class BuyAllUpgradesButton : MonoBehaviour {
 		int ammoBoxCount = 0;
 		// Buys in AllUpgrades order, skipping owned ones, and stops at the first failed purchase.
 		// Upgrades after a failure are not tried.
-		for(int i = 0; okay && i < unPurchasedUpgrades.Count; i++) {
-			var upg = unPurchasedUpgrades[i];
+		for(int i = 0; okay && i < allUpgrades.Count; i++) {
+			var upg = allUpgrades[i];
 			if(!upg.isPurchased) {
 				okay = upg.PurchaseUpgrade();
 				if(okay) {

@@ -172,11 +172,11 @@ public class PurchaseListItem : MonoBehaviour
                 {
                     AudioHelper.Play("stamina_collected");
 					// The particle count is capped at 30 however large the stamina reward is.
-					var fallbackAnimCount = Mathf.Min(30, gemReward.StaminaReward);
+					var ammoObjsToSpawn = Mathf.Min(30, gemReward.StaminaReward);
 					AmmoCollectAnimation.ShowAnimation(
                         buyLabel.transform.position + new Vector3(-20, 0, 0),
                         gemReward.StaminaReward,
-                        fallbackAnimCount);
+                        ammoObjsToSpawn);
 
                     PlayerTrackingManager.Instance.LogEvent("GemsSpent",
                         new System.Collections.Generic.Dictionary<string, object>(){

@@ -8,18 +8,18 @@ public class PurchasedIAPResult
 	public bool validated;
 	public string purchaseSource;
 
-	public static PurchasedIAPResult Create(IAPItem i, Dictionary<string, string> d)
+	public static PurchasedIAPResult Create(IAPItem iapItem, Dictionary<string, string> extra)
 	{
-		var a = new PurchasedIAPResult();
-		a.iapItem = i;
-		a.data = new Dictionary<string, object>();
-		a.validated = false;
+		var result = new PurchasedIAPResult();
+		result.iapItem = iapItem;
+		result.data = new Dictionary<string, object>();
+		result.validated = false;
 
-		foreach(var p in d) {
-			a.data[p.Key] = p.Value;
+		foreach(var p in extra) {
+			result.data[p.Key] = p.Value;
 		}
 
-		return a;
+		return result;
 	}
 
 	public string purchaseId 

@@ -69,18 +69,18 @@ public class PurchasedUpgradeManager : MonoBehaviour
         // The upgrade is added only when no entry with the same id is already listed, so replaying
         // a purchase adds no duplicate.
         List<BusinessUpgrade> currentUpgradesForBusiness = PurchasedUpgradesByBusinessId[businessId];
-        bool foundAlreadyPurchasedInCache = true;
+        bool notYetInCache = true;
         
         foreach (BusinessUpgrade upgrade in currentUpgradesForBusiness)
         {
             if (upgrade.id == upgradePurchased.id)
             {
-                foundAlreadyPurchasedInCache = false;
+                notYetInCache = false;
                 break;
             }
         }
 
-        if (foundAlreadyPurchasedInCache)
+        if (notYetInCache)
         {
             PurchasedUpgradesByBusinessId[businessId].Add(upgradePurchased);
         }        

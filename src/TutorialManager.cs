@@ -517,10 +517,10 @@ public class TutorialManager : StateBehaviour
 		}
 
 		// determine which prompt message to show
-		bool isBusinessPanelActive = !PanelManager.Instance
+		bool isBusinessPanelInactive = !PanelManager.Instance
 									.IsPanelActive("Businesses");
 
-		if (isBusinessPanelActive)
+		if (isBusinessPanelInactive)
 		{
 			// if not showing select upgrades tab
 			if (activeTapUpgradePrompt != UpgradeTapPrompts.SelectTapUpgradePanel)
@@ -634,12 +634,12 @@ public class TutorialManager : StateBehaviour
 		{
 			// A touch within the last 2 hides the tap hint. Once 2 have passed, it is recreated,
 			// but only when no tap animation exists.
-			double explodeDeathDuration = 2.0f;
+			double tapHintHideDuration = 2.0f;
 
 			double timeSinceLastTouch = TouchFiringManager.Instance.TimeSinceTouch;
 
 			// if user tapped stop showing message
-			if (timeSinceLastTouch < explodeDeathDuration)
+			if (timeSinceLastTouch < tapHintHideDuration)
 			{
 				hideMessage();
 				hideTapAnimation();
