@@ -29,7 +29,7 @@ public class DataRestoreController : MonoBehaviour
 		Debug.Log("In DataRestore scene, loading json: " + DataToLoad);
 
 		Persistence.DeleteAll();
-        Persistence.EncryptToFile("game", DataRestoreController.DataToLoad);
+        Persistence.EncryptToFile(Core.Model.GameData.PersistenceKey, DataRestoreController.DataToLoad);
 		SceneManager.LoadSceneAsync(MainScene);
 	}
 }
