@@ -43,7 +43,6 @@ public class AchievementManager : MonoBehaviour
 			if(a.IsUnclaimed) {
 				UnclaimedAchievementsCount++;
 
-				var collectedLevel = a.saveData.collectedLevel;
 				var earnedLevel = a.highestLevelPlayerEarned;
 
 				if(a.saveData.notifiedPlayerLevel < earnedLevel) {

@@ -31,8 +31,7 @@ public class ForceUpgradeManager : MonoBehaviour {
 
 	public static float RequiredVersionNumber {
 		get {
-			var gameConstants = GameConstants.Instance;
-			return gameConstants.minAppVersionNumberAndroid;
+			return GameConstants.Instance.minAppVersionNumberAndroid;
 		}
 	}
 }

@@ -119,8 +119,7 @@ public class GameCycleManager : MonoBehaviour
     {
         get {
             CycleConfigDataPrefab config = CycleConfigDataPrefab.Instance;
-            double first = config.CycleNetWorthRequirements[0];
-            double ret = first;
+            double ret = config.CycleNetWorthRequirements[0];
 
             if (CycleNumber < config.CycleNetWorthRequirements.Count) {
                 ret = config.CycleNetWorthRequirements[CycleNumber];

@@ -42,10 +42,8 @@ public class GameplayTimeManager : MonoBehaviour
 
     void LateUpdate ()
     {
-        float timeScale = Time.timeScale;
-
         // The clock is not ticked while the game is frozen.
-        if (timeScale > 0f) {
+        if (Time.timeScale > 0f) {
             TimeHelper.Tick();
         }
     }  

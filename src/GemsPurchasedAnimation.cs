@@ -73,9 +73,7 @@ public class GemsPurchasedAnimation : MonoBehaviour {
 		if (t <= moveAnimLen) { // just moving towards the target hud
 			Show();
 
-			float ev = 0f;
-
-			ev = moveAnimCurve.Evaluate(t);
+			float ev = moveAnimCurve.Evaluate(t);
 			// Each frame covers a fraction ev of the remaining distance, so the gem eases in
 			// rather than following a fixed path.
 			trans.position = Vector3.Lerp(transform.position, moveTargetPos, ev);

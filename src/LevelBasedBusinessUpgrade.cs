@@ -41,13 +41,13 @@ public class LevelBasedBusinessUpgrade
 
         if (level >= 1000)
         {
-            multiplier = Math.Pow(2, Mathf.FloorToInt((float)level / 1000f));
+            multiplier = Math.Pow(2, Mathf.FloorToInt(level / 1000f));
         }
 
         // 3x every 100 levels!
         if (level >= 100)
         {
-            multiplier *= Math.Pow(3, Mathf.FloorToInt((float)level / 100f));
+            multiplier *= Math.Pow(3, Mathf.FloorToInt(level / 100f));
         }
         else
         {

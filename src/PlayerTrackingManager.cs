@@ -273,7 +273,7 @@ public class PlayerTrackingManager : MonoBehaviour
         get {
             GameData data = GameDataManager.Instance.Data;
 
-            Dictionary<string, object> ret = new Dictionary<string, object>() { 
+            return new Dictionary<string, object>() { 
                 { "SessionNumber", data.SessionCount },
                 { "CycleNumber", data.CycleNumber },
                 { "SecondsSinceInstall", this.SecondsSinceInstall },                
@@ -293,8 +293,6 @@ public class PlayerTrackingManager : MonoBehaviour
                 { "mm_appsflyer_campaign", data.AttributionData.afCampaign },
                 { "mm_appsflyer_media_source", data.AttributionData.afStatus }
             };
-
-            return ret;
         }
     }
 }

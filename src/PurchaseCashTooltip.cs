@@ -40,7 +40,7 @@ public class PurchaseCashTooltip : TooltipDialog
         {
             // Gem-to-cash rate comes from the "incomeMinutes" reward. For example, 6000 cash for
             // 10 gems gives 600 cash per gem.
-            cashAwardedPerGem = reward.CashReward / (double)reward.gemCost;
+            cashAwardedPerGem = reward.CashReward / reward.gemCost;
         }
         else
         {

@@ -25,11 +25,7 @@ public class PurchasedIAPResult
 	public string purchaseId 
 	{
 		get {
-			var val = string.Empty;
-
-			val = this.androidOrderId;
-
-			return val;
+			return this.androidOrderId;
 		}
 	}
 

@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class SettingsButtonUI : MonoBehaviour
 {
-	public SettingsButtonUI()
-	{
-	}
-
 	/// <summary>
 	/// Public so a UI button event can open the settings dialog.
 	/// </summary>

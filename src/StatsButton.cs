@@ -2,10 +2,6 @@ using UnityEngine;
 
 public class StatsButton : MonoBehaviour
 {
-	public StatsButton()
-	{
-	}
-
 	/// <summary>
 	/// Public so a UI button event can open the stats dialog.
 	/// </summary>

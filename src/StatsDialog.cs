@@ -28,7 +28,7 @@ public class StatsDialog : Dialog
 		levelUpMultiplier.text = "x" + incomeMultiplier;
 		// Shown as the raw number, unlike the letter suffix format in SkillPointsDialog.
 		totalAmmoSpentLabel.text = "" + GameDataManager.Instance.Data.FightSaveData.TotalStaminaSpent;
-		highestBossKilledLabel.text = "" + Mathf.FloorToInt((float)(GameDataManager.Instance.Data.FightSaveData.HighestBossNumberKilled / 10f));
+		highestBossKilledLabel.text = "" + Mathf.FloorToInt(GameDataManager.Instance.Data.FightSaveData.HighestBossNumberKilled / 10f);
 		
 		// Kills are split as one tenth bosses and the rest henchmen. Example: 47 kills shows 4
 		// bosses and 43 henchmen.
@@ -49,7 +49,7 @@ public class StatsDialog : Dialog
 	{
 		get
 		{
-			return Mathf.Floor((float)(GameDataManager.Instance.Data.FightSaveData.TotalBossesKilled / 10));
+			return Mathf.Floor(GameDataManager.Instance.Data.FightSaveData.TotalBossesKilled / 10);
 		}
 	}
 

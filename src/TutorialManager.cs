@@ -1542,7 +1542,7 @@ public class TutorialManager : StateBehaviour
 		TutorialMessage tutorialMessage =
 			PrefabHelper.AddChild<TutorialMessage>(TutorialMessagePrefab, this.transform);
 
-		tutorialMessage.ShowAtPosition(position, drift ?? default(Vector3));
+		tutorialMessage.ShowAtPosition(position, drift.Value);
 
 		tutorialMessage.messageLabel.text = message;
 
