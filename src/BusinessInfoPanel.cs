@@ -44,7 +44,7 @@ public class BusinessInfoPanel : Dialog {
 		nextBonusLabel.text = "Next bonus at level " + NumberFormat.LetterSuffix(nextLevel, 2);
 		// Fraction of the way to the next bonus, for example level 30 of 50 gives 0.6. This needs
 		// nextLevel above zero.
-		progressToNextBonusSlider.value = (float)business.upgradeLevel / (float)nextLevel;
+		progressToNextBonusSlider.value = (float)business.upgradeLevel / nextLevel;
 		bonusProgressLabel.text = "Lvl " + NumberFormat.LetterSuffix(nextLevel, 2);
 		nextBonusDescriptionLabel.text = LevelBasedBusinessUpgrade.GetDescriptionIfNewUpgrade(nextLevel, true);
 	}

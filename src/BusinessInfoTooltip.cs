@@ -54,7 +54,7 @@ public class BusinessInfoTooltip : TooltipDialog {
 		
 		// Same ratio as the info panel, for example level 30 of 50 gives 0.6. This needs nextLevel
 		// above zero.
-		progressToNextBonusSlider.value = (float)business.upgradeLevel / (float)nextLevel;
+		progressToNextBonusSlider.value = (float)business.upgradeLevel / nextLevel;
 		nextBonusDescriptionLabel.text = LevelBasedBusinessUpgrade.GetDescriptionIfNewUpgrade(nextLevel, true);
 	}
 
